@@ -1,0 +1,13 @@
+namespace galsaza
+{
+    /// <summary>
+    /// Typed wrapper for a native video source.
+    /// </summary>
+    public class Ckdu_compressed_video_source : Ckdu_compressed_source
+    {
+        protected internal unsafe miremex_compressed_video_source* _get_kref()
+        {
+            return ((miremex_compressed_video_source*)this.KRef);
+        }
+    }
+}

@@ -1,0 +1,75 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Runtime.ExceptionServices;
+
+namespace galsaza
+{
+	public partial class Ckdu_serve_target : System.IDisposable
+	{
+		/// <summary>
+		/// Only constructed around an existing native target, which this wrapper does not own.
+		/// </summary>
+		protected unsafe miremex_serve_target* _kref;
+		protected internal bool _natively_owned;
+
+		private void Destructor_body()
+			{
+			  Do_dispose(true);
+			}
+
+		protected internal unsafe miremex_serve_target* _get_kref()
+		{
+			
+		  return _kref;
+		}
+
+		protected internal unsafe Ckdu_serve_target(miremex_serve_target* _existing_kref)
+		{
+			
+		  _kref = _existing_kref;
+		  _natively_owned = true;
+		}
+
+		private void Finalizer_body()
+			{
+			  Do_dispose(false);
+			}
+
+		/// <summary>
+		/// Forwards with -1 as the final argument.
+		/// </summary>
+		public IntPtr get_codestream_ranges(ref int num_ranges)
+		        {
+		          return get_codestream_ranges(ref num_ranges, -1);
+		        }
+
+		public int find_roi(int stream_id)
+		        {
+		          // Forwards a null string to the two-argument overload.
+		          string _t1 = null;
+		          return find_roi(stream_id,_t1);
+		        }
+
+		[HandleProcessCorruptedStateExceptions]
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+		  if (disposing)
+			{
+			  Do_dispose(true);
+			}
+		  else
+			{
+			  Do_dispose(false);
+			}
+		}
+
+		public void Dispose()
+		{
+		  Dispose(true);
+		  GC.SuppressFinalize(this);
+		}
+
+	}
+
+
+}
