@@ -15,7 +15,7 @@ namespace galsaza
         protected override unsafe void Do_dispose([MarshalAs(UnmanagedType.U1)] bool in_dispose)
         {
             miremex_decoder* native_kref = (miremex_decoder*)this._kref;
-            this._kref = 0L;
+            this._kref = null;
             // Objects owned natively are left for the native side to free; deleting them here
             // would free them twice.
             if ((!(this._natively_owned)) && (!(native_kref == null)))

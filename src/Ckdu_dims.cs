@@ -391,6 +391,15 @@ public partial class Ckdu_message : IDisposable
     {
     }
 
+  protected virtual unsafe void Do_dispose([MarshalAs(UnmanagedType.U1)] bool in_dispose)
+    {
+      miremex_message *ref_copy = _kref;
+      _kref = null;
+      if (!_natively_owned && (ref_copy != null))
+        Module1.delete(ref_copy);
+      GC.KeepAlive(this);
+    }
+
   // The following function releases the native C++ object.
   [HandleProcessCorruptedStateExceptions]
   protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
@@ -579,6 +588,15 @@ public partial class Ckdu_output : IDisposable
       _res_put = Module1.aoo(_kref,(ushort) word);
       GC.KeepAlive(this);
       return _res_put;
+    }
+
+  protected virtual unsafe void Do_dispose([MarshalAs(UnmanagedType.U1)] bool in_dispose)
+    {
+      miremex_output *ref_copy = _kref;
+      _kref = null;
+      if (!_natively_owned && (ref_copy != null))
+        Module1.delete(ref_copy);
+      GC.KeepAlive(this);
     }
 
   // The following function releases the native C++ object.
@@ -1152,6 +1170,15 @@ public partial class Ckdu_params : IDisposable
   public unsafe void finalize_all([MarshalAs(UnmanagedType.U1)] bool after_reading)
     {
       Module1.cdb(_kref,after_reading);
+      GC.KeepAlive(this);
+    }
+
+  protected virtual unsafe void Do_dispose([MarshalAs(UnmanagedType.U1)] bool in_dispose)
+    {
+      miremex_params *ref_copy = _kref;
+      _kref = null;
+      if (!_natively_owned && (ref_copy != null))
+        Module1.delete(ref_copy);
       GC.KeepAlive(this);
     }
 

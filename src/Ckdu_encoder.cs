@@ -15,7 +15,7 @@ namespace galsaza
         protected override unsafe void Do_dispose([MarshalAs(UnmanagedType.U1)] bool in_dispose)
         {
             miremex_encoder* native_kref = (miremex_encoder*)this._kref;
-            this._kref = 0L;
+            this._kref = null;
             // Only wrapper-owned objects are deleted; native-owned ones belong to the native side.
             if ((!(this._natively_owned)) && (!(native_kref == null)))
                 Module1.delete((void*)native_kref);

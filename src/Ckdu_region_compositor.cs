@@ -300,6 +300,17 @@ namespace galsaza
 		/// </summary>
 		public virtual void delete_buffer(Ckdu_compositor_buf buf) { }
 
+		protected virtual unsafe void Do_dispose([MarshalAs(UnmanagedType.U1)] bool in_dispose)
+		{
+		miremex_region_compositor *temp_kref = _kref;
+		  _kref = null;
+		  if (!_natively_owned && (temp_kref != null))
+			{
+			  Module1.delete((void *) temp_kref);
+			}
+		  GC.KeepAlive(this);
+		}
+
 		[HandleProcessCorruptedStateExceptions]
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{

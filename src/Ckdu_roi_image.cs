@@ -39,6 +39,17 @@ namespace galsaza
 			  Do_dispose(false);
 			}
 
+		protected virtual unsafe void Do_dispose([MarshalAs(UnmanagedType.U1)] bool in_dispose)
+		{
+		miremex_roi_image *temp_kref = _kref;
+		  _kref = null;
+		  if (!_natively_owned && (temp_kref != null))
+			{
+			  Module1.delete((void *) temp_kref);
+			}
+		  GC.KeepAlive(this);
+		}
+
 		[HandleProcessCorruptedStateExceptions]
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{

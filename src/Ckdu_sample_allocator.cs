@@ -45,6 +45,17 @@ namespace galsaza
 		  GC.KeepAlive(this);
 		}
 
+		protected virtual unsafe void Do_dispose([MarshalAs(UnmanagedType.U1)] bool in_dispose)
+		{
+		miremex_sample_allocator *temp_kref = _kref;
+		  _kref = null;
+		  if (!_natively_owned && (temp_kref != null))
+			{
+			  Module1.delete((void *) temp_kref);
+			}
+		  GC.KeepAlive(this);
+		}
+
 		[HandleProcessCorruptedStateExceptions]
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{

@@ -50,6 +50,17 @@ namespace galsaza
 		          return find_roi(stream_id,_t1);
 		        }
 
+		protected virtual unsafe void Do_dispose([MarshalAs(UnmanagedType.U1)] bool in_dispose)
+		{
+		miremex_serve_target *temp_kref = _kref;
+		  _kref = null;
+		  if (!_natively_owned && (temp_kref != null))
+			{
+			  Module1.delete((void *) temp_kref);
+			}
+		  GC.KeepAlive(this);
+		}
+
 		[HandleProcessCorruptedStateExceptions]
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{

@@ -15,7 +15,7 @@ namespace galsaza
         protected override unsafe void Do_dispose([MarshalAs(UnmanagedType.U1)] bool in_dispose)
         {
             miremex_synthesis* native_kref = (miremex_synthesis*)this._kref;
-            this._kref = 0L;
+            this._kref = null;
             // Natively owned objects are not freed here, to avoid freeing them twice.
             if ((!(this._natively_owned)) && (!(native_kref == null)))
                 Module1.delete((void*)native_kref);

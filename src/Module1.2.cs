@@ -6,6 +6,7 @@ using System.Runtime.InteropServices;
 using System.Security;
 using System.Threading;
 using b;
+using Exception = System.Exception;
 
 internal partial class Module1
 {

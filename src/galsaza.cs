@@ -91,6 +91,15 @@ namespace galsaza {
             return result;
         }
 
+        protected virtual unsafe void Do_dispose([global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool in_dispose) {
+            jp2_family_src* native_kref = KRef;
+            KRef = null;
+            if (((_natively_owned == false) && (native_kref != null))) {
+                MiremexNative.operator_delete(native_kref);
+            }
+            GC.KeepAlive(this);
+        }
+
         [global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptionsAttribute]
         protected virtual void Dispose([global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing) {
             // Both branches forward the same flag, so managed and finalizer disposal release the
@@ -161,6 +170,15 @@ namespace galsaza {
 
         public unsafe void close() {
             MiremexNative.jp2_family_tgt_close(KRef);
+            GC.KeepAlive(this);
+        }
+
+        protected virtual unsafe void Do_dispose([global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool in_dispose) {
+            jp2_family_tgt* native_kref = KRef;
+            KRef = null;
+            if (((_natively_owned == false) && (native_kref != null))) {
+                MiremexNative.operator_delete(native_kref);
+            }
             GC.KeepAlive(this);
         }
 
@@ -319,6 +337,15 @@ namespace galsaza {
             bool result = ((*((byte*)(KRef))) != 0);
             GC.KeepAlive(this);
             return result;
+        }
+
+        protected virtual unsafe void Do_dispose([global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool in_dispose) {
+            jpx_frame_expander* native_kref = KRef;
+            KRef = null;
+            if (((_natively_owned == false) && (native_kref != null))) {
+                MiremexNative.operator_delete(native_kref);
+            }
+            GC.KeepAlive(this);
         }
 
         [global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptionsAttribute]
@@ -518,6 +545,15 @@ namespace galsaza {
             return result;
         }
 
+        protected virtual unsafe void Do_dispose([global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool in_dispose) {
+            jpx_source* native_kref = KRef;
+            KRef = null;
+            if (((_natively_owned == false) && (native_kref != null))) {
+                MiremexNative.operator_delete(native_kref);
+            }
+            GC.KeepAlive(this);
+        }
+
         [global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptionsAttribute]
         protected virtual void Dispose([global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing) {
             if (disposing) {
@@ -604,6 +640,15 @@ namespace galsaza {
             }
             GC.KeepAlive(this);
             return new Cjp2_output_box(native_return);
+        }
+
+        protected virtual unsafe void Do_dispose([global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool in_dispose) {
+            jpx_target* native_kref = KRef;
+            KRef = null;
+            if (((_natively_owned == false) && (native_kref != null))) {
+                MiremexNative.operator_delete(native_kref);
+            }
+            GC.KeepAlive(this);
         }
 
         [global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptionsAttribute]
@@ -757,6 +802,15 @@ namespace galsaza {
             Do_dispose(false);
         }
 
+        protected virtual unsafe void Do_dispose([global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool in_dispose) {
+            miremex_block_decoder* native_kref = KRef;
+            KRef = null;
+            if (((_natively_owned == false) && (native_kref != null))) {
+                MiremexNative.operator_delete(native_kref);
+            }
+            GC.KeepAlive(this);
+        }
+
         [global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptionsAttribute]
         protected virtual void Dispose([global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing) {
             if (disposing) {
@@ -814,6 +868,15 @@ namespace galsaza {
 
         ~Ckdu_block_encoder() {
             Do_dispose(false);
+        }
+
+        protected virtual unsafe void Do_dispose([global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool in_dispose) {
+            miremex_block_encoder* native_kref = KRef;
+            KRef = null;
+            if (((_natively_owned == false) && (native_kref != null))) {
+                MiremexNative.operator_delete(native_kref);
+            }
+            GC.KeepAlive(this);
         }
 
         [global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptionsAttribute]
@@ -925,6 +988,15 @@ namespace galsaza {
             GC.KeepAlive(this);
         }
 
+        protected virtual unsafe void Do_dispose([global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool in_dispose) {
+            miremex_channel_mapping* native_kref = KRef;
+            KRef = null;
+            if (((_natively_owned == false) && (native_kref != null))) {
+                MiremexNative.operator_delete(native_kref);
+            }
+            GC.KeepAlive(this);
+        }
+
         [global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptionsAttribute]
         protected virtual void Dispose([global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing) {
             if (disposing) {
@@ -967,6 +1039,15 @@ namespace galsaza {
         /// notification.
         /// </summary>
         public virtual void notify() {
+        }
+
+        protected virtual unsafe void Do_dispose([global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool in_dispose) {
+            miremex_client_notifier* native_kref = KRef;
+            KRef = null;
+            if (((_natively_owned == false) && (native_kref != null))) {
+                MiremexNative.operator_delete(native_kref);
+            }
+            GC.KeepAlive(this);
         }
 
         [global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptionsAttribute]
@@ -1026,6 +1107,15 @@ namespace galsaza {
 
         ~Ckdu_client_translator() {
             Do_dispose(false);
+        }
+
+        protected virtual unsafe void Do_dispose([global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool in_dispose) {
+            miremex_client_translator* native_kref = KRef;
+            KRef = null;
+            if (((_natively_owned == false) && (native_kref != null))) {
+                MiremexNative.operator_delete(native_kref);
+            }
+            GC.KeepAlive(this);
         }
 
         [global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptionsAttribute]
@@ -1110,6 +1200,15 @@ namespace galsaza {
             GC.KeepAlive(this);
         }
 
+        protected virtual unsafe void Do_dispose([global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool in_dispose) {
+            miremex_compositor_buf* native_kref = KRef;
+            KRef = null;
+            if (((_natively_owned == false) && (native_kref != null))) {
+                MiremexNative.operator_delete(native_kref);
+            }
+            GC.KeepAlive(this);
+        }
+
         [global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptionsAttribute]
         protected virtual void Dispose([global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing) {
             if (disposing) {
@@ -1145,6 +1244,54 @@ namespace galsaza {
 
         ~Ckdu_compressed_source() {
             Do_dispose(false);
+        }
+
+        public unsafe Ckdu_compressed_source() {
+            _natively_owned = false;
+            KRef = ((miremex_compressed_source*)MiremexNative.operator_new(8));
+            GC.KeepAlive(this);
+        }
+
+        protected virtual unsafe void Do_dispose([global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool in_dispose) {
+            miremex_compressed_source* native_kref = KRef;
+            KRef = null;
+            if (((_natively_owned == false) && (native_kref != null))) {
+                MiremexNative.operator_delete(native_kref);
+            }
+            GC.KeepAlive(this);
+        }
+
+        public virtual unsafe int get_capabilities() {
+            int result = Module1.SourceGetNumTiles(KRef);
+            GC.KeepAlive(this);
+            return result;
+        }
+
+        [return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual unsafe bool seek(long offset) {
+            bool result = Module1.SourceSeek(KRef, offset);
+            GC.KeepAlive(this);
+            return result;
+        }
+
+        public virtual unsafe long get_pos() {
+            long result = Module1.SourceGetPosition(KRef);
+            GC.KeepAlive(this);
+            return result;
+        }
+
+        [return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual unsafe bool set_tileheader_scope(int tnum, int num_tiles) {
+            bool result = Module1.SourceIsTileReady(KRef, tnum, num_tiles);
+            GC.KeepAlive(this);
+            return result;
+        }
+
+        [return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual unsafe bool set_precinct_scope(long unique_id) {
+            bool result = Module1.SourceMatchesId(KRef, unique_id);
+            GC.KeepAlive(this);
+            return result;
         }
 
         [global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptionsAttribute]
@@ -1183,6 +1330,40 @@ namespace galsaza {
 
         ~Ckdu_compressed_target() {
             Do_dispose(false);
+        }
+
+        public unsafe Ckdu_compressed_target() {
+            _natively_owned = false;
+            KRef = ((miremex_compressed_target*)MiremexNative.operator_new(8));
+            GC.KeepAlive(this);
+        }
+
+        protected virtual unsafe void Do_dispose([global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool in_dispose) {
+            miremex_compressed_target* native_kref = KRef;
+            KRef = null;
+            if (((_natively_owned == false) && (native_kref != null))) {
+                MiremexNative.operator_delete(native_kref);
+            }
+            GC.KeepAlive(this);
+        }
+
+        [return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual unsafe bool start_rewrite(long backtrack) {
+            bool result = Module1.TargetRewind(KRef, backtrack);
+            GC.KeepAlive(this);
+            return result;
+        }
+
+        [return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)]
+        public virtual unsafe bool end_rewrite() {
+            bool result = Module1.TargetIsSeekable(KRef);
+            GC.KeepAlive(this);
+            return result;
+        }
+
+        public virtual unsafe void set_target_size(long num_bytes) {
+            Module1.TargetPrefetch(KRef, num_bytes);
+            GC.KeepAlive(this);
         }
 
         [global::System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptionsAttribute]

@@ -848,6 +848,18 @@ namespace galsaza
 			this._natively_owned = true;
 		}
 		
+
+		protected virtual unsafe void Do_dispose([MarshalAs(UnmanagedType.U1)] bool in_dispose)
+		{
+			miremex_worker* ptr = this._kref;
+			this._kref = null;
+			if (!this._natively_owned && ptr != null)
+			{
+				Module1.delete((void*)ptr);
+			}
+			GC.KeepAlive(this);
+		}
+
 		[HandleProcessCorruptedStateExceptions]
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
