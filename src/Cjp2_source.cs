@@ -9,6 +9,12 @@ namespace galsaza
         {
             return ((jp2_source*)this.KRef);
         }
+        public unsafe Cjp2_source()
+        {
+            // The base made a plain input box; the native object becomes a JP2 source.
+            MiremexNative.jp2_source_construct((jp2_source*)this.KRef);
+            GC.KeepAlive(this);
+        }
         /// <summary>
         /// The <c>Cjp2_locator</c> argument is a default-constructed <c>Cjp2_locator</c>.
         /// </summary>

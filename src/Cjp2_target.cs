@@ -9,6 +9,12 @@ namespace galsaza
         {
             return ((jp2_target*)this.KRef);
         }
+        public unsafe Cjp2_target()
+        {
+            // The base made a plain output box; the native object becomes a JP2 target.
+            MiremexNative.jp2_target_construct((jp2_target*)this.KRef);
+            GC.KeepAlive(this);
+        }
         /// <summary>
         /// Inheritted from <c>Cjp2_output_box::open</c>.
         /// </summary>

@@ -14,6 +14,19 @@ namespace galsaza
             return ((miremex_cache*)this.KRef);
         }
         /// <summary>
+        /// The native side is a cache delegator whose slot holds this wrapper, so the native cache
+        /// calls the overridable acquire_lock / release_lock.
+        /// </summary>
+        public unsafe Ckdu_cache() : base((miremex_compressed_source*)MiremexNative.miremex_cache_construct((_aux_delegator__miremex_cache*)Module1.@new((ulong)sizeof(_aux_delegator__miremex_cache))))
+        {
+            this._natively_owned = false;
+            Module1.SetCache(Module1.AllocCacheSlot(&((_aux_delegator__miremex_cache*)this.KRef)->slot), this);
+            GC.KeepAlive(this);
+        }
+        protected internal unsafe Ckdu_cache(miremex_cache* _existing_kref) : base((miremex_compressed_source*)_existing_kref)
+        {
+        }
+        /// <summary>
         /// Passing null detaches this cache by handing the native side a null pointer instead of
         /// another cache.
         /// </summary>
@@ -49,12 +62,29 @@ namespace galsaza
             this.add_to_databin(databin_class, codestream_id, databin_id, data, offset, num_bytes, is_final, add_as_most_recent, false);
             return;
         }
+        public unsafe void add_to_databin(int databin_class, long codestream_id, long databin_id, byte[] data, int offset, int num_bytes, [MarshalAs(UnmanagedType.U1)] bool is_final, [MarshalAs(UnmanagedType.U1)] bool add_as_most_recent, [MarshalAs(UnmanagedType.U1)] bool mark_if_augmented)
+        {
+            fixed (byte* native_data = data)
+            {
+                Module1.CacheAddToDatabin((miremex_cache*)this.KRef, databin_class, codestream_id, databin_id, native_data, offset, num_bytes, is_final, add_as_most_recent, mark_if_augmented);
+            }
+            GC.KeepAlive(this);
+        }
         public int get_databin_length(int databin_class, long codestream_id, long databin_id)
         {
             // A null array asks for the length only, without reporting whether the record is
             // complete.
             bool[] complete_record_out = default(bool[]);
             return this.get_databin_length(databin_class, codestream_id, databin_id, complete_record_out);
+        }
+        public unsafe int get_databin_length(int databin_class, long codestream_id, long databin_id, bool[] complete_record_out)
+        {
+            bool complete = false;
+            int length = Module1.CacheGetDatabinLength((miremex_cache*)this.KRef, databin_class, codestream_id, databin_id, &complete);
+            GC.KeepAlive(this);
+            if (complete_record_out != null)
+                complete_record_out[0] = complete;
+            return length;
         }
         /// <summary>
         /// Walks databins from least recently used; the false selects the default for the last
@@ -67,6 +97,18 @@ namespace galsaza
         public long get_next_mru_databin(int databin_class, long codestream_id, long databin_id)
         {
             return this.get_next_mru_databin(databin_class, codestream_id, databin_id, false);
+        }
+        public unsafe long get_next_lru_databin(int databin_class, long codestream_id, long databin_id, [MarshalAs(UnmanagedType.U1)] bool only_if_marked)
+        {
+            long next_id = Module1.CacheGetNextLruDatabin((miremex_cache*)this.KRef, databin_class, codestream_id, databin_id, only_if_marked);
+            GC.KeepAlive(this);
+            return next_id;
+        }
+        public unsafe long get_next_mru_databin(int databin_class, long codestream_id, long databin_id, [MarshalAs(UnmanagedType.U1)] bool only_if_marked)
+        {
+            long next_id = Module1.CacheGetNextMruDatabin((miremex_cache*)this.KRef, databin_class, codestream_id, databin_id, only_if_marked);
+            GC.KeepAlive(this);
+            return next_id;
         }
         /// <summary>
         /// Both lock methods do nothing here; overrides supply real locking.

@@ -12,6 +12,11 @@ namespace galsaza
         {
             return ((miremex_client*)this.KRef);
         }
+        public unsafe Ckdu_client() : base((miremex_cache*)MiremexNative.miremex_client_construct((miremex_client*)Module1.@new((ulong)sizeof(miremex_client))))
+        {
+            this._natively_owned = false;
+            GC.KeepAlive(this);
+        }
         public unsafe void install_context_translator(Ckdu_client_translator translator)
         {
             miremex_client_translator* native_translator;
@@ -34,6 +39,31 @@ namespace galsaza
             string persistent_cache_source = default(string);
             return this.connect(server, proxy, request, channel_transport, cache_dir, mode, persistent_cache_source);
         }
+        public unsafe int connect(string server, string proxy, string request, string channel_transport, string cache_dir, int mode, string persistent_cache_source)
+        {
+            IntPtr _t0 = Marshal.StringToHGlobalAnsi(server);
+            IntPtr _t1 = Marshal.StringToHGlobalAnsi(proxy);
+            IntPtr _t2 = Marshal.StringToHGlobalAnsi(request);
+            IntPtr _t3 = Marshal.StringToHGlobalAnsi(channel_transport);
+            IntPtr _t4 = Marshal.StringToHGlobalAnsi(cache_dir);
+            IntPtr _t5 = Marshal.StringToHGlobalAnsi(persistent_cache_source);
+            int queue_id;
+            try
+            {
+                queue_id = Module1.ClientConnect((miremex_client*)this.KRef, (sbyte*)_t0, (sbyte*)_t1, (sbyte*)_t2, (sbyte*)_t3, (sbyte*)_t4, mode, (sbyte*)_t5);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(_t0);
+                Marshal.FreeHGlobal(_t1);
+                Marshal.FreeHGlobal(_t2);
+                Marshal.FreeHGlobal(_t3);
+                Marshal.FreeHGlobal(_t4);
+                Marshal.FreeHGlobal(_t5);
+            }
+            GC.KeepAlive(this);
+            return queue_id;
+        }
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool is_interactive()
         {
@@ -55,10 +85,44 @@ namespace galsaza
             return this.check_compatible_connection(server, request, mode, persistent_cache_source);
         }
         [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool check_compatible_connection(string server, string request, int mode, string persistent_cache_source)
+        {
+            IntPtr _t0 = Marshal.StringToHGlobalAnsi(server);
+            IntPtr _t1 = Marshal.StringToHGlobalAnsi(request);
+            IntPtr _t2 = Marshal.StringToHGlobalAnsi(persistent_cache_source);
+            bool ret;
+            try
+            {
+                ret = Module1.ClientCheckCompatibleConnection((miremex_client*)this.KRef, (sbyte*)_t0, (sbyte*)_t1, mode, (sbyte*)_t2);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(_t0);
+                Marshal.FreeHGlobal(_t1);
+                Marshal.FreeHGlobal(_t2);
+            }
+            GC.KeepAlive(this);
+            return ret;
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool is_alive(int queue_id)
+        {
+            bool ret = Module1.ClientIsAlive((miremex_client*)this.KRef, queue_id);
+            GC.KeepAlive(this);
+            return ret;
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
         public bool is_alive()
         {
             // Queue -1 checks the client as a whole rather than one request queue.
             return this.is_alive(-1);
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool is_idle(int queue_id)
+        {
+            bool ret = Module1.ClientIsIdle((miremex_client*)this.KRef, queue_id);
+            GC.KeepAlive(this);
+            return ret;
         }
         /// <summary>
         /// Returns true only if the current status, <c>get_status</c>, indicates that
@@ -69,6 +133,11 @@ namespace galsaza
         public bool is_idle()
         {
             return this.is_idle(-1);
+        }
+        public unsafe void disconnect([MarshalAs(UnmanagedType.U1)] bool keep_transport_open, int timeout_milliseconds, int queue_id, [MarshalAs(UnmanagedType.U1)] bool wait_for_completion)
+        {
+            Module1.ClientDisconnect((miremex_client*)this.KRef, keep_transport_open, timeout_milliseconds, queue_id, wait_for_completion);
+            GC.KeepAlive(this);
         }
         public void disconnect()
         {
@@ -87,6 +156,15 @@ namespace galsaza
         public void disconnect([MarshalAs(UnmanagedType.U1)] bool keep_transport_open, int timeout_milliseconds, int queue_id)
         {
             this.disconnect(keep_transport_open, timeout_milliseconds, queue_id, true);
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool post_window(Ckdu_window window, int queue_id, [MarshalAs(UnmanagedType.U1)] bool preemptive)
+        {
+            miremex_window* native_window = (window == null) ? null : window._get_kref();
+            bool ret = Module1.ClientPostWindow((miremex_client*)this.KRef, native_window, queue_id, preemptive);
+            GC.KeepAlive(window);
+            GC.KeepAlive(this);
+            return ret;
         }
         /// <summary>
         /// Return true if the window can be posted for immediate service, either
@@ -109,6 +187,18 @@ namespace galsaza
         public bool post_window(Ckdu_window window, int queue_id)
         {
             return this.post_window(window, queue_id, true);
+        }
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool get_window_in_progress(Ckdu_window window, int queue_id, int[] queue_id_out)
+        {
+            miremex_window* native_window = (window == null) ? null : window._get_kref();
+            int matched_queue_id = -1;
+            bool ret = Module1.ClientGetWindowInProgress((miremex_client*)this.KRef, native_window, queue_id, &matched_queue_id);
+            GC.KeepAlive(window);
+            GC.KeepAlive(this);
+            if (queue_id_out != null)
+                queue_id_out[0] = matched_queue_id;
+            return ret;
         }
         /// <summary>
         /// Returns true if the window request set is still in progress.
@@ -133,6 +223,12 @@ namespace galsaza
         {
             return this.get_status(0);
         }
+        public unsafe string get_status(int queue_id)
+        {
+            string status = new string(Module1.ClientGetStatus((miremex_client*)this.KRef, queue_id));
+            GC.KeepAlive(this);
+            return status;
+        }
         public long get_received_bytes()
         {
             // Null arrays skip the timing outputs; only the byte count is returned.
@@ -140,6 +236,17 @@ namespace galsaza
             double[] non_idle_seconds = default(double[]);
             // Queue -1 totals across all queues.
             return this.get_received_bytes(-1, non_idle_seconds, total_seconds);
+        }
+        public unsafe long get_received_bytes(int queue_id, double[] non_idle_seconds, double[] total_seconds)
+        {
+            double non_idle = 0, total = 0;
+            long num_bytes = Module1.ClientGetReceivedBytes((miremex_client*)this.KRef, queue_id, &non_idle, &total);
+            GC.KeepAlive(this);
+            if (non_idle_seconds != null)
+                non_idle_seconds[0] = non_idle;
+            if (total_seconds != null)
+                total_seconds[0] = total;
+            return num_bytes;
         }
         public long get_received_bytes(int queue_id)
         {

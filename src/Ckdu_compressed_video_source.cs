@@ -9,5 +9,12 @@ namespace galsaza
         {
             return ((miremex_compressed_video_source*)this.KRef);
         }
+
+        public Ckdu_compressed_video_source()
+        {
+        }
+        protected internal unsafe Ckdu_compressed_video_source(miremex_compressed_video_source* _existing_kref) : base((miremex_compressed_source*)_existing_kref)
+        {
+        }
     }
 }

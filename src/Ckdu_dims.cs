@@ -220,6 +220,15 @@ public class Ckdu_line_buf : IDisposable
     // This level of abstraction is required for access across assemblies,
     // since "_kref" is protected.
 
+  public unsafe Ckdu_line_buf()
+    {
+      // Objects made by this constructor are owned by the wrapper and are deleted on Dispose; the
+      // zeroed buffer has width 0 until pre_create.
+      _natively_owned = false;
+      _kref = ((miremex_line_buf *) Module1.@new((UInt64)((sizeof(miremex_line_buf)))));
+      GC.KeepAlive(this);
+    }
+
   /// <summary>
   ///   For internal use only.
   /// </summary>
@@ -362,6 +371,17 @@ public partial class Ckdu_message : IDisposable
       _kref = _existing_kref; _natively_owned = true;
     }
 
+  public unsafe Ckdu_message()
+    {
+      // A message made in managed code gets a native delegator that hands the text native code
+      // writes to it on to this object, held in the delegator's slot until Dispose.
+      _natively_owned = false;
+      _aux_delegator__miremex_message *_delegator = (_aux_delegator__miremex_message *) Module1.@new((UInt64)(sizeof(_aux_delegator__miremex_message)));
+      Module1.SetMessage(Module1.AllocMessageSlot(&_delegator->slot),this);
+      _kref = (miremex_message *) _delegator;
+      GC.KeepAlive(this);
+    }
+
 /** <summary>
    Writes a text message to wherever it should go.</summary>
    <param name="string">Text for output.</param>
@@ -396,7 +416,10 @@ public partial class Ckdu_message : IDisposable
       miremex_message *ref_copy = _kref;
       _kref = null;
       if (!_natively_owned && (ref_copy != null))
-        Module1.delete(ref_copy);
+        {
+          Module1.ReleaseMessageSlot(&((_aux_delegator__miremex_message *) ref_copy)->slot);
+          Module1.delete(ref_copy);
+        }
       GC.KeepAlive(this);
     }
 
@@ -640,6 +663,20 @@ public partial class Ckdu_params : IDisposable
       // Objects reached through the parameter tree are native-owned and are never deleted by these
       // wrappers.
       _kref = _existing_kref; _natively_owned = true;
+    }
+
+  /// <summary>
+  ///   Makes the native object of the cluster that the subclass being built stands for.
+  /// </summary>
+  protected unsafe Ckdu_params()
+    {
+      _natively_owned = false;
+      Type _cluster = GetType();
+      while (_cluster.BaseType != typeof(Ckdu_params)) _cluster = _cluster.BaseType;
+      IntPtr _name = Marshal.StringToHGlobalAnsi(_cluster.Name.Substring(1,3));
+      _kref = MiremexNative.params_construct((miremex_params *) Module1.@new((UInt64)(sizeof(miremex_params))),(sbyte *) _name);
+      Marshal.FreeHGlobal(_name);
+      GC.KeepAlive(this);
     }
 
 /** <summary>
@@ -1142,6 +1179,16 @@ public partial class Ckdu_params : IDisposable
    Same as calling <code>finalize(false)</code>.</summary>
  */
   public void finalize() { finalize(false); }
+
+/** <summary>
+   Finalizes this object's attributes; <code>after_reading</code> is true when they
+   were read from a codestream.</summary>
+ */
+  public unsafe void finalize([MarshalAs(UnmanagedType.U1)] bool after_reading)
+    {
+      Module1.cda(_kref,after_reading);
+      GC.KeepAlive(this);
+    }
 
 /** <summary>
    Carries out finalization of the parameter tree, optionally for a single

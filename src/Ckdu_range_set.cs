@@ -117,8 +117,7 @@ namespace galsaza
 		bool result;
 		
 		  miremex_range_set *_t1 = rhs._kref; miremex_range_set *_t2 = _kref;
-		  // Both containment checks pass false here, whatever value the caller gives.
-		  if (Module1.bze(_t2,_t1,false) && Module1.bze(_t1,_t2,false))
+		  if (Module1.bze(_t2,_t1,empty_set_defaults_to_zero) && Module1.bze(_t1,_t2,empty_set_defaults_to_zero))
 			{
 			  result = true;
 			}

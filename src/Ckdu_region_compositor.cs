@@ -24,6 +24,19 @@ namespace galsaza
 		/// Wraps a pointer owned elsewhere, so disposing this compositor never frees the native
 		/// object.
 		/// </summary>
+		/// <summary>
+		/// Builds the native compositor as a delegator whose slot holds this object, so the native
+		/// side asks this object's allocate_buffer and delete_buffer.
+		/// </summary>
+		public unsafe Ckdu_region_compositor()
+		{
+			_natively_owned = false;
+			_aux_delegator__miremex_region_compositor* _t1 = (_aux_delegator__miremex_region_compositor *) Module1.@new((ulong) sizeof(_aux_delegator__miremex_region_compositor));
+			Module1.SetRegionCompositor(Module1.AllocRegionCompositorSlot(&_t1->slot), this);
+			_kref = &_t1->native;
+			GC.KeepAlive(this);
+		}
+
 		protected internal unsafe Ckdu_region_compositor(miremex_region_compositor* _existing_kref)
 		{
 			
@@ -306,6 +319,7 @@ namespace galsaza
 		  _kref = null;
 		  if (!_natively_owned && (temp_kref != null))
 			{
+			  Module1.ReleaseRegionCompositorSlot(&((_aux_delegator__miremex_region_compositor *) temp_kref)->slot);
 			  Module1.delete((void *) temp_kref);
 			}
 		  GC.KeepAlive(this);

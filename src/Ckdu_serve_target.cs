@@ -23,6 +23,13 @@ namespace galsaza
 		  return _kref;
 		}
 
+		public unsafe Ckdu_serve_target()
+		{
+		  _natively_owned = false;
+		  _kref = (miremex_serve_target *) Module1.@new(8);
+		  GC.KeepAlive(this);
+		}
+
 		protected internal unsafe Ckdu_serve_target(miremex_serve_target* _existing_kref)
 		{
 			
@@ -42,6 +49,30 @@ namespace galsaza
 		        {
 		          return get_codestream_ranges(ref num_ranges, -1);
 		        }
+
+		public unsafe IntPtr get_codestream_ranges(ref int num_ranges, int compositing_layer_idx)
+		{
+		IntPtr result;
+		result = Module1.ServeTargetGetCodestreamRanges(_kref,ref num_ranges,compositing_layer_idx);
+		  GC.KeepAlive(this);
+		  return result;
+		}
+
+		public unsafe int find_roi(int stream_id, string roi_name)
+		{
+		IntPtr _t0 = Marshal.StringToHGlobalAnsi(roi_name);
+		int result;
+		try
+		  {
+			  result = Module1.ServeTargetFindRoi(_kref,stream_id,(sbyte *) _t0);
+		  }
+		finally
+		  {
+			  Marshal.FreeHGlobal(_t0);
+		  }
+		  GC.KeepAlive(this);
+		  return result;
+		}
 
 		public int find_roi(int stream_id)
 		        {

@@ -8,6 +8,12 @@ namespace galsaza
         {
             return ((miremex_thread_env*)this._kref);
         }
+        public Ckdu_thread_env()
+        {
+        }
+        protected internal unsafe Ckdu_thread_env(miremex_thread_env* _existing_kref) : base((miremex_thread_entity*)_existing_kref)
+        {
+        }
         /// <summary>
         /// Returns null if not called from within a processing thread managed by the
         /// calling environment.

@@ -9,6 +9,9 @@ namespace galsaza
         {
             return ((mj2_video_source*)this.KRef);
         }
+        protected internal unsafe Cmj2_video_source(mj2_video_source* _existing_kref) : base((miremex_compressed_video_source*)_existing_kref)
+        {
+        }
         /// <summary>
         /// Returns the idx assigned to the current track.
         /// </summary>
@@ -44,6 +47,14 @@ namespace galsaza
             // Null environment opens the stream without threading support.
             Ckdu_thread_env env = default(Ckdu_thread_env);
             return this.open_stream(field_idx, input_box, env);
+        }
+        public unsafe int open_stream(int field_idx, Cjp2_input_box input_box, Ckdu_thread_env env)
+        {
+            jp2_input_box* box_kref = (input_box == null) ? null : input_box._get_kref();
+            miremex_thread_env* env_kref = (env == null) ? null : env._get_kref();
+            int ret = Module1.Mj2VideoSourceOpenStream((mj2_video_source*)this.KRef, field_idx, box_kref, env_kref);
+            GC.KeepAlive(this);
+            return ret;
         }
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool can_open_stream(int field_idx)

@@ -42,7 +42,6 @@ internal partial class Module1
 	public static extern unsafe void* EncodePointer(void* _Ptr);
 
 	[DllImport("msvcrt.dll", EntryPoint = "_cexit", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern void _cexit();
 

@@ -713,9 +713,8 @@ partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool RangeSetsEqual(miremex_range_set* _n, miremex_range_set* rhs, [MarshalAs(UnmanagedType.U1)] bool empty_set_defaults_to_zero)
     {
-      // Equality is containment in both directions. The empty_set_defaults_to_zero argument is not
-      // consulted; false is always passed to both checks.
-      return (RangeSetContains(_n, rhs, false) && RangeSetContains(rhs, _n, false)) ? (bool)(true) : (bool)(false);
+      // Equality is containment in both directions.
+      return (RangeSetContains(_n, rhs, empty_set_defaults_to_zero) && RangeSetContains(rhs, _n, empty_set_defaults_to_zero)) ? (bool)(true) : (bool)(false);
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
@@ -932,12 +931,12 @@ partial class Module1
     }
     unsafe internal static void ResetCacheDelegator(_aux_delegator__miremex_cache* _n)
     {
-      
+      GetCache(&_n->slot).acquire_lock();
     }
     
     unsafe internal static void FlushCacheDelegator(_aux_delegator__miremex_cache* _n)
     {
-      
+      GetCache(&_n->slot).release_lock();
     }
     
     unsafe internal static void FlushClientNotifierDelegator(_aux_delegator__miremex_client_notifier* _n)
@@ -1002,17 +1001,17 @@ partial class Module1
     }
     unsafe internal static void MessageDelegatorWriteText(_aux_delegator__miremex_message* _n, sbyte* @string)
     {
-      
+      GetMessage(&_n->slot).put_text(new string(@string));
     }
     
     unsafe internal static void MessageDelegatorSetEnd(_aux_delegator__miremex_message* _n, [MarshalAs(UnmanagedType.U1)] bool end_of_message)
     {
-      
+      GetMessage(&_n->slot).flush(end_of_message);
     }
     
     unsafe internal static void MessageDelegatorFlush(_aux_delegator__miremex_message* _n)
     {
-      
+      GetMessage(&_n->slot).start_message();
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
@@ -1023,12 +1022,17 @@ partial class Module1
     
     unsafe internal static miremex_compositor_buf *RegionCompositorGetBuffer(_aux_delegator__miremex_region_compositor* _n, miremex_coords min_size, miremex_coords* actual_size, [MarshalAs(UnmanagedType.U1)] bool read_access_required)
     {
-      return null;
+      galsaza.Ckdu_compositor_buf buf = GetRegionCompositor(&_n->slot).allocate_buffer(new galsaza.Ckdu_coords(&min_size), new galsaza.Ckdu_coords(actual_size), read_access_required);
+      if (buf == null)
+        return null;
+      // The native compositor now owns the buffer: it frees it after handing it to delete_buffer.
+      buf._natively_owned = true;
+      return buf._get_kref();
     }
     
     unsafe internal static void RegionCompositorReleaseBuffer(_aux_delegator__miremex_region_compositor* _n, miremex_compositor_buf* buf)
     {
-      
+      GetRegionCompositor(&_n->slot).delete_buffer(new galsaza.Ckdu_compositor_buf(buf));
     }
     unsafe internal static void ThreadSafeMessageSetEnd(_aux_delegator__miremex_thread_safe_message* _n, [MarshalAs(UnmanagedType.U1)] bool end_of_message)
     {

@@ -82,6 +82,17 @@ namespace galsaza {
             open(fname, true);
         }
 
+        public unsafe void open(string fname, [global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool allow_seeks) {
+            IntPtr native_fname = Marshal.StringToHGlobalAnsi(fname);
+            try {
+                MiremexNative.jp2_family_src_open(KRef, (sbyte*)native_fname, allow_seeks);
+            }
+            finally {
+                Marshal.FreeHGlobal(native_fname);
+            }
+            GC.KeepAlive(this);
+        }
+
         [return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)]
         public unsafe bool is_top_level_complete() {
             bool result = MiremexNative.jp2_family_src_is_top_level_complete(KRef);
@@ -131,6 +142,31 @@ namespace galsaza {
 
         protected internal unsafe jp2_family_tgt* _get_kref() {
             return KRef;
+        }
+
+        public unsafe Cjp2_family_tgt() {
+            // initialise instance fields
+            _natively_owned = false;
+            jp2_family_tgt* native_kref = ((jp2_family_tgt*)MiremexNative.operator_new(32));
+            bool native_kref_gotref = false;
+            jp2_family_tgt* my_native_return;
+            try {
+                if (native_kref != null) {
+                    my_native_return = MiremexNative.jp2_family_tgt_construct(native_kref);
+                    native_kref_gotref = true;
+                }
+                else {
+                    my_native_return = null;
+                    native_kref_gotref = true;
+                }
+            }
+            finally {
+                if (!(native_kref_gotref)) {
+                    MiremexNative.operator_delete(native_kref);
+                }
+            }
+            KRef = my_native_return;
+            GC.KeepAlive(this);
         }
 
         /// <summary>
@@ -205,6 +241,31 @@ namespace galsaza {
 
         protected internal unsafe jp2_locator* _get_kref() {
             return KRef;
+        }
+
+        public unsafe Cjp2_locator() {
+            // initialise instance fields
+            _natively_owned = false;
+            jp2_locator* native_kref = ((jp2_locator*)MiremexNative.operator_new(8));
+            bool native_kref_gotref = false;
+            jp2_locator* my_native_return;
+            try {
+                if (native_kref != null) {
+                    my_native_return = MiremexNative.jp2_locator_construct(native_kref);
+                    native_kref_gotref = true;
+                }
+                else {
+                    my_native_return = null;
+                    native_kref_gotref = true;
+                }
+            }
+            finally {
+                if (!(native_kref_gotref)) {
+                    MiremexNative.operator_delete(native_kref);
+                }
+            }
+            KRef = my_native_return;
+            GC.KeepAlive(this);
         }
 
         protected internal unsafe Cjp2_locator(jp2_locator* _existing_kref) {
@@ -721,6 +782,18 @@ namespace galsaza {
             get {
                 return __property_get_region();
             }
+        }
+
+        public unsafe Ckdu_coords __property_get_size() {
+            Ckdu_coords result = new Ckdu_coords(&KRef->size);
+            GC.KeepAlive(this);
+            return result;
+        }
+
+        public unsafe Ckdu_dims __property_get_region() {
+            Ckdu_dims result = new Ckdu_dims(&KRef->region);
+            GC.KeepAlive(this);
+            return result;
         }
 
         public unsafe void __property_set_max_samples(int new_samples) {

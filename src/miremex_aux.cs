@@ -730,6 +730,23 @@ namespace galsaza
 			GC.SuppressFinalize(this);
 		}
 		
+		public unsafe Ckdu_dims __property_get_region()
+		{
+			// The region is the window's first field; the wrapper aliases it, so writes through it
+			// change the window.
+			Ckdu_dims result = new Ckdu_dims((miremex_dims*)this._kref);
+			GC.KeepAlive(this);
+			return result;
+		}
+		
+		public unsafe Ckdu_coords __property_get_resolution()
+		{
+			// The resolution follows the 16-byte region.
+			Ckdu_coords result = new Ckdu_coords((miremex_coords*)((byte*)this._kref + 16));
+			GC.KeepAlive(this);
+			return result;
+		}
+		
 		public Ckdu_coords resolution
 		{
 			get
@@ -1133,6 +1150,12 @@ namespace galsaza
 			return (jp2_input_box*)this.KRef;
 		}
 		
+		public unsafe Cjp2_input_box()
+		{
+			MiremexNative.jp2_input_box_construct((jp2_input_box*)this.KRef);
+			GC.KeepAlive(this);
+		}
+		
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool open(Cjp2_family_src src)
 		{
@@ -1140,6 +1163,32 @@ namespace galsaza
 			// locator denotes.
 			Cjp2_locator loc = new Cjp2_locator();
 			return this.open(src, loc);
+		}
+		
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool open(Cjp2_family_src src, Cjp2_locator locator)
+		{
+			jp2_family_src* src_kref;
+			if (src == null)
+			{
+				src_kref = null;
+			}
+			else
+			{
+				src_kref = src._get_kref();
+			}
+			jp2_locator* locator_kref;
+			if (locator == null)
+			{
+				locator_kref = null;
+			}
+			else
+			{
+				locator_kref = locator._get_kref();
+			}
+			bool result = MiremexNative.jp2_input_box_open((jp2_input_box*)this.KRef, src_kref, locator_kref);
+			GC.KeepAlive(this);
+			return result;
 		}
 		
 		public unsafe long get_box_bytes()
@@ -1163,6 +1212,14 @@ namespace galsaza
 			// The second argument defaults to true in this overload.
 			return this.set_codestream_scope(codestream_id, true);
 		}
+		
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool set_codestream_scope(long codestream_id, [MarshalAs(UnmanagedType.U1)] bool need_main_header)
+		{
+			bool result = MiremexNative.jp2_input_box_set_codestream_scope((jp2_input_box*)this.KRef, codestream_id, need_main_header);
+			GC.KeepAlive(this);
+			return result;
+		}
 	}
 	
 	public partial class Cjp2_output_box : Ckdu_compressed_target
@@ -1172,10 +1229,35 @@ namespace galsaza
 			return (jp2_output_box*)this.KRef;
 		}
 		
+		public unsafe Cjp2_output_box()
+		{
+			MiremexNative.jp2_output_box_construct((jp2_output_box*)this.KRef);
+			GC.KeepAlive(this);
+		}
+		
+		protected internal unsafe Cjp2_output_box(jp2_output_box* _existing_kref) : base((miremex_compressed_target*)_existing_kref)
+		{
+		}
+		
 		public void open(Cjp2_output_box super_box, long box_type)
 		{
 			// These overloads pass false for the trailing flag.
 			this.open(super_box, box_type, false);
+		}
+		
+		public unsafe void open(Cjp2_output_box super_box, long box_type, [MarshalAs(UnmanagedType.U1)] bool rubber_length)
+		{
+			jp2_output_box* super_kref;
+			if (super_box == null)
+			{
+				super_kref = null;
+			}
+			else
+			{
+				super_kref = super_box._get_kref();
+			}
+			MiremexNative.jp2_output_box_open((jp2_output_box*)this.KRef, super_kref, box_type, rubber_length);
+			GC.KeepAlive(this);
 		}
 		
 		public void open(Cjp2_family_tgt tgt, long box_type)
@@ -1183,9 +1265,30 @@ namespace galsaza
 			this.open(tgt, box_type, false);
 		}
 		
+		public unsafe void open(Cjp2_family_tgt tgt, long box_type, [MarshalAs(UnmanagedType.U1)] bool rubber_length)
+		{
+			jp2_family_tgt* tgt_kref;
+			if (tgt == null)
+			{
+				tgt_kref = null;
+			}
+			else
+			{
+				tgt_kref = tgt._get_kref();
+			}
+			MiremexNative.jp2_output_box_open((jp2_output_box*)this.KRef, tgt_kref, box_type, rubber_length);
+			GC.KeepAlive(this);
+		}
+		
 		public void open_next(long box_type)
 		{
 			this.open_next(box_type, false);
+		}
+		
+		public unsafe void open_next(long box_type, [MarshalAs(UnmanagedType.U1)] bool rubber_length)
+		{
+			MiremexNative.jp2_output_box_open_next((jp2_output_box*)this.KRef, box_type, rubber_length);
+			GC.KeepAlive(this);
 		}
 		
 		public unsafe long get_box_length()
@@ -1213,7 +1316,7 @@ namespace galsaza
 		{
 			// The short is reinterpreted as unsigned, so negative values are written as their
 			// two's-complement 16-bit pattern, e.g. -1 becomes 0xFFFF.
-			bool result = Module1.WriteBoxWord((jp2_output_box*)this.KRef, (ushort)word);
+			bool result = Module1.WriteBoxUnsignedWord((jp2_output_box*)this.KRef, (ushort)word);
 			GC.KeepAlive(this);
 			return result;
 		}
@@ -1221,7 +1324,7 @@ namespace galsaza
 		[return: MarshalAs(UnmanagedType.U1)]
 		public unsafe bool write(int dword)
 		{
-			bool result = Module1.WriteBoxDword((jp2_output_box*)this.KRef, (uint)dword);
+			bool result = Module1.WriteBoxUnsignedDword((jp2_output_box*)this.KRef, (uint)dword);
 			GC.KeepAlive(this);
 			return result;
 		}
@@ -1231,7 +1334,7 @@ namespace galsaza
 		{
 			// Only the low 32 bits are written; a long above 0xFFFFFFFF loses its high part, e.g.
 			// 0x1_0000_0002 writes 2.
-			bool result = Module1.WriteBoxDword((jp2_output_box*)this.KRef, (uint)dword);
+			bool result = Module1.WriteBoxUnsignedDword((jp2_output_box*)this.KRef, (uint)dword);
 			GC.KeepAlive(this);
 			return result;
 		}
