@@ -6,7 +6,7 @@
 // done the moment a buffer is made; halt_processing leaves it undone until refresh. Buffers come
 // from the managed compositor's allocate_buffer when it gives one, else the compositor makes its
 // own; either way it owns them and, when done with one, tells delete_buffer and frees it.
-// Overlay parameters are plain: they keep what their members set.
+// Overlay parameters (nothing here hands them out) are plain: they answer from their fields.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -30,9 +30,10 @@ public unsafe struct miremex_compositor_buf
     internal int row_gap;
 }
 
-public struct miremex_overlay_params
+public unsafe struct miremex_overlay_params
 {
-    internal int codestream_idx, compositing_layer_idx, max_painting_border;
+    internal int codestream_idx, compositing_layer_idx, max_painting_border, num_aux_params;
+    internal long* aux_params;
     internal int ring_stride, ring_radius;
 }
 
@@ -357,12 +358,11 @@ partial class Module1
 
     unsafe internal static int ahh(miremex_overlay_params* p) { return p->max_painting_border; }
 
-    unsafe internal static int ahi(miremex_overlay_params* p) { return NativeHeap.Find<long[]>(p)?.Length ?? 0; }
+    unsafe internal static int ahi(miremex_overlay_params* p) { return p->num_aux_params; }
 
     unsafe internal static long ahj(miremex_overlay_params* p, int param_idx)
     {
-        long[] aux = NativeHeap.Find<long[]>(p);
-        return (aux != null && param_idx >= 0 && param_idx < aux.Length) ? aux[param_idx] : 0;
+        return (param_idx >= 0 && param_idx < p->num_aux_params) ? p->aux_params[param_idx] : 0;
     }
 
     unsafe internal static void ahl(miremex_overlay_params* p) { p->ring_stride = p->ring_radius = 0; }
