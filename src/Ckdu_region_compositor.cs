@@ -21,10 +21,6 @@ namespace galsaza
 		}
 
 		/// <summary>
-		/// Wraps a pointer owned elsewhere, so disposing this compositor never frees the native
-		/// object.
-		/// </summary>
-		/// <summary>
 		/// Builds the native compositor as a delegator whose slot holds this object, so the native
 		/// side asks this object's allocate_buffer and delete_buffer.
 		/// </summary>
@@ -37,6 +33,10 @@ namespace galsaza
 			GC.KeepAlive(this);
 		}
 
+		/// <summary>
+		/// Wraps a pointer owned elsewhere, so disposing this compositor never frees the native
+		/// object.
+		/// </summary>
 		protected internal unsafe Ckdu_region_compositor(miremex_region_compositor* _existing_kref)
 		{
 			

@@ -123,7 +123,7 @@ partial class Module1
         }
         else if (c->source_kind == 3 && NativeHeap.Find<Mj2SourceState>(c->source) is Mj2SourceState mj2)
         {
-            Mj2Track track = mj2.tracks.FirstOrDefault(t => t.handler == Mj2BoxType("vide"));
+            Mj2Track track = mj2.tracks.FirstOrDefault(t => t.handler == Jp2Boxes.Type("vide"));
             if (track != null)
                 (src, c->width, c->height) = (mj2.src, track.width, track.height);
         }
@@ -139,9 +139,9 @@ partial class Module1
     {
         foreach (Jp2Box box in Jp2Boxes.Children(data, start, end))
         {
-            if (box.type == Mj2BoxType("mdat"))
+            if (box.type == Jp2Boxes.Type("mdat"))
                 CompositorMainHeader(c, data, box.contents, box.end);
-            if (box.type != Mj2BoxType("jp2c") || c->num_codestreams++ > 0)
+            if (box.type != Jp2Boxes.Type("jp2c") || c->num_codestreams++ > 0)
                 continue;
             for (long pos = box.contents + 2; pos + 4 <= box.end; pos += 2 + Jp2Boxes.ReadUInt16(data, pos + 2))
             {

@@ -71,23 +71,6 @@ internal sealed class Mj2VideoTargetState
 
 partial class Module1
 {
-    internal static uint Mj2BoxType(string t)
-    {
-        return (uint)(t[0] << 24 | t[1] << 16 | t[2] << 8 | t[3]);
-    }
-
-    private static bool Mj2Child(byte[] data, Jp2Box parent, string type, out Jp2Box box)
-    {
-        foreach (Jp2Box child in Jp2Boxes.Children(data, parent.contents, parent.end))
-            if (child.type == Mj2BoxType(type))
-            {
-                box = child;
-                return true;
-            }
-        box = default(Jp2Box);
-        return false;
-    }
-
     unsafe internal static int Mj2SourceOpen(mj2_source* _n, jp2_family_src* src, bool return_if_incompatible)
     {
         FamilySrcState fs = src == null ? null : NativeHeap.Find<FamilySrcState>(src);
@@ -95,11 +78,11 @@ partial class Module1
             throw new InvalidOperationException("mj2_source.open: the family source is not open.");
         byte[] data = fs.data;
         Jp2Box file = new Jp2Box { contents = 0, end = data.Length }, sig, ftyp, moov;
-        bool compatible = Jp2Boxes.ReadHeader(data, 0, data.Length, out sig) && sig.type == Mj2BoxType("jP  ")
-            && Mj2Child(data, file, "ftyp", out ftyp) && ftyp.end - ftyp.contents >= 8
-            && (Jp2Boxes.ReadUInt32(data, ftyp.contents) == Mj2BoxType("mjp2")
+        bool compatible = Jp2Boxes.ReadHeader(data, 0, data.Length, out sig) && sig.type == Jp2Boxes.Type("jP  ")
+            && Jp2Boxes.Find(data, file.contents, file.end, "ftyp", out ftyp) && ftyp.end - ftyp.contents >= 8
+            && (Jp2Boxes.ReadUInt32(data, ftyp.contents) == Jp2Boxes.Type("mjp2")
                 || Enumerable.Range(0, (int)(ftyp.end - ftyp.contents - 8) / 4)
-                    .Any(i => Jp2Boxes.ReadUInt32(data, ftyp.contents + 8 + 4 * i) == Mj2BoxType("mjp2")));
+                    .Any(i => Jp2Boxes.ReadUInt32(data, ftyp.contents + 8 + 4 * i) == Jp2Boxes.Type("mjp2")));
         if (!compatible)
         {
             if (return_if_incompatible)
@@ -107,11 +90,11 @@ partial class Module1
             throw new InvalidOperationException("mj2_source.open: \"" + fs.path + "\" is not an MJ2 file (its file-type box does not list 'mjp2').");
         }
         Mj2SourceState state = new Mj2SourceState { src = fs };
-        if (Mj2Child(data, file, "moov", out moov))
-            foreach (Jp2Box trak in Jp2Boxes.Children(data, moov.contents, moov.end).Where(b => b.type == Mj2BoxType("trak")))
+        if (Jp2Boxes.Find(data, file.contents, file.end, "moov", out moov))
+            foreach (Jp2Box trak in Jp2Boxes.Children(data, moov.contents, moov.end).Where(b => b.type == Jp2Boxes.Type("trak")))
             {
                 Jp2Box tkhd, mdia, hdlr, minf, vmhd;
-                if (!Mj2Child(data, trak, "tkhd", out tkhd))
+                if (!Jp2Boxes.Find(data, trak.contents, trak.end, "tkhd", out tkhd))
                     continue;
                 int v1 = data[tkhd.contents] == 1 ? 12 : 0; // version 1 has 64-bit times
                 Mj2Track track = new Mj2Track { source = state };
@@ -119,11 +102,11 @@ partial class Module1
                 track.layer = (short)Jp2Boxes.ReadUInt16(data, tkhd.contents + 32 + v1);
                 track.width = (int)(Jp2Boxes.ReadUInt32(data, tkhd.contents + 76 + v1) >> 16);
                 track.height = (int)(Jp2Boxes.ReadUInt32(data, tkhd.contents + 80 + v1) >> 16);
-                if (Mj2Child(data, trak, "mdia", out mdia) && Mj2Child(data, mdia, "hdlr", out hdlr))
+                if (Jp2Boxes.Find(data, trak.contents, trak.end, "mdia", out mdia) && Jp2Boxes.Find(data, mdia.contents, mdia.end, "hdlr", out hdlr))
                     track.handler = Jp2Boxes.ReadUInt32(data, hdlr.contents + 8);
-                if (track.handler == Mj2BoxType("vide"))
+                if (track.handler == Jp2Boxes.Type("vide"))
                 {
-                    if (Mj2Child(data, mdia, "minf", out minf) && Mj2Child(data, minf, "vmhd", out vmhd))
+                    if (Jp2Boxes.Find(data, mdia.contents, mdia.end, "minf", out minf) && Jp2Boxes.Find(data, minf.contents, minf.end, "vmhd", out vmhd))
                         track.graphics_mode = (short)Jp2Boxes.ReadUInt16(data, vmhd.contents + 4);
                     track.video = (IntPtr)@new(8);
                     NativeHeap.SetState((void*)track.video, track);
@@ -199,9 +182,9 @@ partial class Module1
         byte[] data = track.source.src.data;
         box = default(Jp2Box);
         Jp2Box file = new Jp2Box { contents = 0, end = data.Length }, mdat;
-        if (stream_idx < 0 || !Mj2Child(data, file, "mdat", out mdat))
+        if (stream_idx < 0 || !Jp2Boxes.Find(data, file.contents, file.end, "mdat", out mdat))
             return false;
-        Jp2Box[] streams = Jp2Boxes.Children(data, mdat.contents, mdat.end).Where(b => b.type == Mj2BoxType("jp2c")).ToArray();
+        Jp2Box[] streams = Jp2Boxes.Children(data, mdat.contents, mdat.end).Where(b => b.type == Jp2Boxes.Type("jp2c")).ToArray();
         if (stream_idx >= streams.Length)
             return false;
         box = streams[stream_idx];
