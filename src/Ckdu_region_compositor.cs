@@ -319,8 +319,10 @@ namespace galsaza
 		  _kref = null;
 		  if (!_natively_owned && (temp_kref != null))
 			{
-			  Module1.ReleaseRegionCompositorSlot(&((_aux_delegator__miremex_region_compositor *) temp_kref)->slot);
+			  // The slot outlives the native compositor, which hands its buffers to delete_buffer as it goes.
+			  RegionCompositorSlot slot = ((_aux_delegator__miremex_region_compositor *) temp_kref)->slot;
 			  Module1.delete((void *) temp_kref);
+			  Module1.ReleaseRegionCompositorSlot(&slot);
 			}
 		  GC.KeepAlive(this);
 		}

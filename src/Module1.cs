@@ -1025,14 +1025,16 @@ partial class Module1
       galsaza.Ckdu_compositor_buf buf = GetRegionCompositor(&_n->slot).allocate_buffer(new galsaza.Ckdu_coords(&min_size), new galsaza.Ckdu_coords(actual_size), read_access_required);
       if (buf == null)
         return null;
-      // The native compositor now owns the buffer: it frees it after handing it to delete_buffer.
+      // The native compositor now owns the buffer: it frees it after handing this very object to
+      // delete_buffer.
       buf._natively_owned = true;
+      NativeHeap.SetState(buf._get_kref(), buf);
       return buf._get_kref();
     }
     
     unsafe internal static void RegionCompositorReleaseBuffer(_aux_delegator__miremex_region_compositor* _n, miremex_compositor_buf* buf)
     {
-      GetRegionCompositor(&_n->slot).delete_buffer(new galsaza.Ckdu_compositor_buf(buf));
+      GetRegionCompositor(&_n->slot).delete_buffer(NativeHeap.Find<galsaza.Ckdu_compositor_buf>(buf) ?? new galsaza.Ckdu_compositor_buf(buf));
     }
     unsafe internal static void ThreadSafeMessageSetEnd(_aux_delegator__miremex_thread_safe_message* _n, [MarshalAs(UnmanagedType.U1)] bool end_of_message)
     {

@@ -43,9 +43,11 @@ public enum miremex_component_access_mode
     MIREMEX_WANT_OUTPUT_COMPONENTS
 }
 
-/// <summary>What a compositor keeps beyond plain fields: its layers, working buffer and queue.</summary>
+/// <summary>What a compositor keeps beyond plain fields: its layers, working buffer and queue.
+/// Dropping it lets every buffer go through the compositor's delete_buffer.</summary>
 internal sealed unsafe class CompositorState : IDisposable
 {
+    internal miremex_region_compositor* owner;
     /// <summary>Active compositing layers and the frame each shows.</summary>
     internal readonly SortedDictionary<int, int> layers = new SortedDictionary<int, int>();
     internal readonly List<int> inactive = new List<int>();
@@ -55,9 +57,10 @@ internal sealed unsafe class CompositorState : IDisposable
 
     public void Dispose()
     {
-        Module1.delete(buffer);
+        if (buffer != null)
+            Module1.CompositorRelease(owner, buffer);
         foreach (var q in queue)
-            Module1.delete((void*)q.buf);
+            Module1.CompositorRelease(owner, (miremex_compositor_buf*)q.buf);
         queue.Clear();
     }
 }
@@ -86,8 +89,10 @@ partial class Module1
         c->source = source;
         c->source_kind = (source == null) ? 0 : kind;
         c->threshold = threshold;
+        CompositorState s = NativeHeap.State<CompositorState>(c);
+        s.owner = c;
         if (source != null)
-            NativeHeap.State<CompositorState>(c).layers[0] = 0; // the first compositing layer is shown
+            s.layers[0] = 0; // the first compositing layer is shown
     }
 
     unsafe internal static void bkq(miremex_region_compositor* c, miremex_compressed_source* source, int persistent_cache_threshold)
@@ -175,7 +180,7 @@ partial class Module1
     }
 
     /// <summary>Tells the managed compositor's delete_buffer, then frees the buffer.</summary>
-    private static unsafe void CompositorRelease(miremex_region_compositor* c, miremex_compositor_buf* buf)
+    internal static unsafe void CompositorRelease(miremex_region_compositor* c, miremex_compositor_buf* buf)
     {
         RegionCompositorReleaseBuffer((_aux_delegator__miremex_region_compositor*)c, buf);
         delete(buf);

@@ -129,11 +129,11 @@ partial class Module1
         List<(int from, int to)> r = NativeHeap.State<RangeSetState>(s).ranges;
         r.Add((from, to));
         r.Sort();
-        for (int i = r.Count - 1; i > 0; i--)
+        for (int i = 1; i < r.Count; i++)
             if ((long)r[i].from <= (long)r[i - 1].to + 1)
             {
                 r[i - 1] = (r[i - 1].from, Math.Max(r[i - 1].to, r[i].to));
-                r.RemoveAt(i);
+                r.RemoveAt(i--);
             }
     }
 

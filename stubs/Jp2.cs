@@ -565,13 +565,15 @@ partial class Module1
 
     /// <summary>read_header: checks the signature and file-type boxes, reads the image-header
     /// and colour boxes of jp2h and opens the source on the codestream box. False when any of
-    /// them is missing or incomplete.</summary>
+    /// them is missing or incomplete; true, changing nothing, once the header is in.</summary>
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool bnk(jp2_source* _n)
     {
         Jp2SourceState s = NativeHeap.Find<Jp2SourceState>(_n);
         if (s.src == null)
             return false;
+        if (s.box.type == Jp2Boxes.Type("jp2c") && s.num_components > 0)
+            return true;
         byte[] d = s.src.data;
         Jp2Box ftyp, jp2h, ihdr, colr, jp2c;
         if (s.box.end > d.Length || s.box.end - s.box.contents != 4 || Jp2Boxes.ReadUInt32(d, s.box.contents) != 0x0D0A870A

@@ -247,6 +247,8 @@ partial class Module1
 
     unsafe internal static void TiffdirCreateTag(miremex_tiffdir* d, uint tag_type)
     {
+        if (TiffDirState.FieldLength(tag_type) == 0)
+            throw new ArgumentException("TIFF tag " + (tag_type >> 16) + ": unknown field type " + (tag_type & 0xFFFF));
         if (TiffTags(d).Find(tag_type) < 0)
             TiffTags(d).Put(tag_type, new byte[0]);
     }

@@ -8,15 +8,22 @@ public class CompositorTests
     sealed class OwnBuffers : Ckdu_region_compositor
     {
         internal int allocated, deleted, min_y;
+        internal readonly System.Collections.Generic.HashSet<Ckdu_compositor_buf> live = new();
 
         public override Ckdu_compositor_buf allocate_buffer(Ckdu_coords min_size, Ckdu_coords actual_size, bool read_access_required)
         {
             allocated++;
             min_y = min_size.y;
-            return new Ckdu_compositor_buf();
+            var buf = new Ckdu_compositor_buf();
+            live.Add(buf);
+            return buf;
         }
 
-        public override void delete_buffer(Ckdu_compositor_buf buf) { deleted++; }
+        public override void delete_buffer(Ckdu_compositor_buf buf)
+        {
+            Assert.True(live.Remove(buf)); // the very object allocate_buffer gave, once
+            deleted++;
+        }
     }
 
     /// <summary>Runs body on a compositor created from an opened 65x47 JP2 source with 3 layers.</summary>
@@ -91,6 +98,19 @@ public class CompositorTests
             comp.flush_composition_queue();
             Assert.False(comp.inspect_composition_queue(0));
             Assert.Equal((3, 3), (comp.allocated, comp.deleted));
+
+            // A second create, and then Dispose, let a working and a queued buffer go.
+            for (int i = 0; i < 2; i++)
+            {
+                comp.get_composition_buffer(w.region);
+                Assert.True(comp.push_composition_buffer(4, 4));
+                comp.get_composition_buffer(w.region);
+                if (i == 0)
+                    comp.create(src);
+                comp.set_scale(false, false, false, 0.5f);
+            }
+            Assert.Equal((7, 5), (comp.allocated, comp.deleted));
         });
+        Assert.Equal((7, 7), (comp.allocated, comp.deleted));
     }
 }

@@ -60,6 +60,16 @@ public class GeometryTests
         Assert.True(b.contains(a));
         Assert.False(a.contains(b));
         Assert.False(a.equals(b));
+
+        // A range that overlaps more than one stored range merges them all.
+        Ckdu_range_set merged = w.create_context_expansion(2), inner = w.create_context_expansion(3), whole = w.create_context_expansion(4);
+        merged.add(2, 3);
+        merged.add(5, 20);
+        merged.add(0, 10);
+        inner.add(3, 15);
+        whole.add(0, 20);
+        Assert.True(merged.contains(inner));
+        Assert.True(merged.equals(whole));
     }
 
     [Fact]

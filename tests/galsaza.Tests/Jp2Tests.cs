@@ -27,6 +27,8 @@ public class Jp2Tests
             Assert.True(source.open(family));
             Assert.True(source.read_header());
             Assert.Equal(box.get_box_bytes(), source.get_box_bytes());
+            Assert.True(source.read_header());
+            Assert.Equal(box.get_box_bytes(), source.get_box_bytes());
         }
         finally
         {

@@ -125,5 +125,8 @@ public class TiffTests
         Assert.Equal(0, dir.get_taglength(Width));
         dir.copy_tag(other, Width);
         Assert.Equal(6, dir.get_dirlength());
+        using var big_endian = new Ckdu_tiffdir();
+        big_endian.init(false);
+        Assert.Throws<ArgumentException>(() => big_endian.create_tag(0x01000000));
     }
 }
