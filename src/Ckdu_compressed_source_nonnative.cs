@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.InteropServices;
 
 namespace galsaza
@@ -11,6 +12,16 @@ namespace galsaza
         protected internal unsafe miremex_compressed_source_nonnative* _get_kref()
         {
             return ((miremex_compressed_source_nonnative*)this.KRef);
+        }
+        /// <summary>
+        /// The native object is a delegator whose slot holds this object, so the core reads
+        /// through the overrides below.
+        /// </summary>
+        public unsafe Ckdu_compressed_source_nonnative() : base((miremex_compressed_source*)MiremexNative.miremex_compressed_source_nonnative_construct((_aux_delegator__miremex_compressed_source_nonnative*)Module1.@new((ulong)sizeof(_aux_delegator__miremex_compressed_source_nonnative))))
+        {
+            this._natively_owned = false;
+            Module1.SetCompressedSource(Module1.AllocCompressedSourceSlot(&((_aux_delegator__miremex_compressed_source_nonnative*)this.KRef)->slot), this);
+            GC.KeepAlive(this);
         }
         public override int get_capabilities()
         {

@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.InteropServices;
 
 namespace galsaza
@@ -11,6 +12,16 @@ namespace galsaza
         protected internal unsafe miremex_compressed_target_nonnative* _get_kref()
         {
             return ((miremex_compressed_target_nonnative*)this.KRef);
+        }
+        /// <summary>
+        /// The native object is a delegator whose slot holds this object, so the core writes
+        /// through the overrides below.
+        /// </summary>
+        public unsafe Ckdu_compressed_target_nonnative() : base((miremex_compressed_target*)MiremexNative.miremex_compressed_target_nonnative_construct((_aux_delegator__miremex_compressed_target_nonnative*)Module1.@new((ulong)sizeof(_aux_delegator__miremex_compressed_target_nonnative))))
+        {
+            this._natively_owned = false;
+            Module1.SetCompressedTarget(Module1.AllocCompressedTargetSlot(&((_aux_delegator__miremex_compressed_target_nonnative*)this.KRef)->slot), this);
+            GC.KeepAlive(this);
         }
         [return: MarshalAs(UnmanagedType.U1)]
         public override bool start_rewrite(long backtrack)

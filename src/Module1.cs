@@ -175,9 +175,10 @@ partial class Module1
     }
     
     /// <summary>
-    /// The compressed source, target and video source members below return fixed default answers
-    /// and do not read _n. Callers get "seekable, not positioned" behaviour here: seek fails,
-    /// position is -1 and there is no buffer.
+    /// The compressed source, target and video source members below, but for seek and get_pos,
+    /// return fixed default answers and do not read _n. seek and get_pos answer for the source
+    /// they are given: an input box seeks within its contents; other sources do not seek and have
+    /// position -1. There is no buffer.
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool SourceCanSeek(miremex_compressed_source* _n)
@@ -193,12 +194,12 @@ partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool SourceSeek(miremex_compressed_source* _n, long offset)
     {
-      return false;
+      return MiremexNative.miremex_compressed_source_seek(_n, offset);
     }
     
     unsafe internal static long SourceGetPosition(miremex_compressed_source* _n)
     {
-      return -1;
+      return MiremexNative.miremex_compressed_source_get_pos(_n);
     }
     
     unsafe internal static byte *SourceGetBuffer(miremex_compressed_source* _n, long* _out__pos, byte** _out__lim)
@@ -946,58 +947,58 @@ partial class Module1
     
     unsafe internal static int GetNonnativeSourceState(_aux_delegator__miremex_compressed_source_nonnative* _n)
     {
-      return 0;
+      return GetCompressedSource(&_n->slot).get_capabilities();
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool NonnativeSourceSeek(_aux_delegator__miremex_compressed_source_nonnative* _n, long offset)
     {
-      return false;
+      return GetCompressedSource(&_n->slot).seek(offset);
     }
     
     unsafe internal static long NonnativeSourceGetPosition(_aux_delegator__miremex_compressed_source_nonnative* _n)
     {
-      return 0;
+      return GetCompressedSource(&_n->slot).get_pos();
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool NonnativeSourceHasTile(_aux_delegator__miremex_compressed_source_nonnative* _n, int tnum, int num_tiles)
     {
-      return false;
+      return GetCompressedSource(&_n->slot).set_tileheader_scope(tnum, num_tiles);
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool NonnativeSourceMatchesId(_aux_delegator__miremex_compressed_source_nonnative* _n, long unique_id)
     {
-      return false;
+      return GetCompressedSource(&_n->slot).set_precinct_scope(unique_id);
     }
     
     unsafe internal static int NonnativeSourceRead(_aux_delegator__miremex_compressed_source_nonnative* _n, int num_bytes)
     {
-      return 0;
+      return GetCompressedSource(&_n->slot).post_read(num_bytes);
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool NonnativeTargetRewind(_aux_delegator__miremex_compressed_target_nonnative* _n, long backtrack)
     {
-      return false;
+      return GetCompressedTarget(&_n->slot).start_rewrite(backtrack);
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool NonnativeTargetIsSeekable(_aux_delegator__miremex_compressed_target_nonnative* _n)
     {
-      return false;
+      return GetCompressedTarget(&_n->slot).end_rewrite();
     }
     
     unsafe internal static void NonnativeTargetPrefetch(_aux_delegator__miremex_compressed_target_nonnative* _n, long num_bytes)
     {
-      
+      GetCompressedTarget(&_n->slot).set_target_size(num_bytes);
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool NonnativeTargetWrite(_aux_delegator__miremex_compressed_target_nonnative* _n, int num_bytes)
     {
-      return false;
+      return GetCompressedTarget(&_n->slot).post_write(num_bytes);
     }
     unsafe internal static void MessageDelegatorWriteText(_aux_delegator__miremex_message* _n, sbyte* @string)
     {

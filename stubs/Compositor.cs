@@ -1,14 +1,17 @@
 // Stand-in for the native core's region compositor (J15): a plain stand-in, since compositing
 // pixels is out of reach. It keeps its source, scale, flips, layers, buffers and buffer queue.
 // The image size comes from the source's header (a JP2 source after read_header, an MJ2 video
-// track's header, the SIZ marker of a JPX file's first codestream); the number of quality layers
-// and of components from the first codestream's main header (SIZ, COD). Composing is taken as
-// done the moment a buffer is made; halt_processing leaves it undone until refresh. Buffers come
-// from the managed compositor's allocate_buffer when it gives one, else the compositor makes its
-// own; either way it owns them and, when done with one, tells delete_buffer and frees it.
+// track's header, the SIZ marker of a JPX file's first codestream, a raw codestream source's main
+// header read at create); the number of quality layers and of components from the first
+// codestream's main header (SIZ, COD). Composing is taken as done the moment a buffer is made;
+// halt_processing leaves it undone until refresh. Buffers come from the managed compositor's
+// allocate_buffer when it gives one, else the compositor makes its own; either way it owns them
+// and, when done with one (a new create and its own deletion included), tells delete_buffer and
+// frees it.
 // Overlay parameters (nothing here hands them out) are plain: they answer from their fields.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 
 public unsafe struct miremex_region_compositor
@@ -95,9 +98,14 @@ partial class Module1
             s.layers[0] = 0; // the first compositing layer is shown
     }
 
+    /// <summary>A JP2 source's headers are read once read_header has run; any other source is a
+    /// raw codestream, whose main header is read from it now.</summary>
     unsafe internal static void bkq(miremex_region_compositor* c, miremex_compressed_source* source, int persistent_cache_threshold)
     {
         CompositorCreate(c, source, 1, persistent_cache_threshold);
+        CompressedSourceState raw = (source == null) ? null : NativeHeap.Find<CompressedSourceState>(source);
+        if (raw != null && !(raw is Jp2SourceState))
+            CompositorReadMainHeader(c, raw);
     }
 
     unsafe internal static void bkq(miremex_region_compositor* c, jpx_source* source, int persistent_cache_threshold)
@@ -138,33 +146,59 @@ partial class Module1
     }
 
     /// <summary>Finds the first codestream ('jp2c' box, top level or inside 'mdat') and reads its
-    /// main header: SIZ gives the size (where the source gave none) and components, COD the
-    /// quality layers.</summary>
+    /// main header.</summary>
     private static unsafe void CompositorMainHeader(miremex_region_compositor* c, byte[] data, long start, long end)
     {
         foreach (Jp2Box box in Jp2Boxes.Children(data, start, end))
         {
             if (box.type == Jp2Boxes.Type("mdat"))
                 CompositorMainHeader(c, data, box.contents, box.end);
-            if (box.type != Jp2Boxes.Type("jp2c") || c->num_codestreams++ > 0)
-                continue;
-            for (long pos = box.contents + 2; pos + 4 <= box.end; pos += 2 + Jp2Boxes.ReadUInt16(data, pos + 2))
+            if (box.type == Jp2Boxes.Type("jp2c") && c->num_codestreams++ == 0)
+                CompositorMarkers(c, data, box.contents, box.end);
+        }
+    }
+
+    /// <summary>Reads, one read each, SOC and then each marker segment of the source's main
+    /// header up to the first tile-part or EOC; stops at a short read or anything else.</summary>
+    private static unsafe void CompositorReadMainHeader(miremex_region_compositor* c, CompressedSourceState s)
+    {
+        MemoryStream header = new MemoryStream();
+        byte[] b = new byte[4];
+        if (s.Read(b, 0, 2) < 2 || b[0] != 0xFF || b[1] != 0x4F)
+            return;
+        header.Write(b, 0, 2);
+        while (s.Read(b, 0, 4) == 4 && b[0] == 0xFF && b[1] != 0x90 && b[1] != 0xD9)
+        {
+            byte[] segment = new byte[Math.Max(0, ((b[2] << 8) | b[3]) - 2)];
+            if (s.Read(segment, 0, segment.Length) < segment.Length)
+                break;
+            header.Write(b, 0, 4);
+            header.Write(segment, 0, segment.Length);
+        }
+        c->num_codestreams = 1;
+        CompositorMarkers(c, header.ToArray(), 0, header.Length);
+    }
+
+    /// <summary>SIZ gives the size (where the source gave none) and components, COD the quality
+    /// layers, of the codestream whose SOC lies at start.</summary>
+    private static unsafe void CompositorMarkers(miremex_region_compositor* c, byte[] data, long start, long end)
+    {
+        for (long pos = start + 2; pos + 4 <= end; pos += 2 + Jp2Boxes.ReadUInt16(data, pos + 2))
+        {
+            ushort marker = Jp2Boxes.ReadUInt16(data, pos);
+            if (marker == 0xFF51)
             {
-                ushort marker = Jp2Boxes.ReadUInt16(data, pos);
-                if (marker == 0xFF51)
+                if (c->width == 0)
                 {
-                    if (c->width == 0)
-                    {
-                        c->width = (int)(Jp2Boxes.ReadUInt32(data, pos + 6) - Jp2Boxes.ReadUInt32(data, pos + 14));
-                        c->height = (int)(Jp2Boxes.ReadUInt32(data, pos + 10) - Jp2Boxes.ReadUInt32(data, pos + 18));
-                    }
-                    c->num_components = Jp2Boxes.ReadUInt16(data, pos + 38);
+                    c->width = (int)(Jp2Boxes.ReadUInt32(data, pos + 6) - Jp2Boxes.ReadUInt32(data, pos + 14));
+                    c->height = (int)(Jp2Boxes.ReadUInt32(data, pos + 10) - Jp2Boxes.ReadUInt32(data, pos + 18));
                 }
-                else if (marker == 0xFF52)
-                    c->num_layers = Jp2Boxes.ReadUInt16(data, pos + 6);
-                else if (marker == 0xFF90 || marker == 0xFFD9)
-                    break;
+                c->num_components = Jp2Boxes.ReadUInt16(data, pos + 38);
             }
+            else if (marker == 0xFF52)
+                c->num_layers = Jp2Boxes.ReadUInt16(data, pos + 6);
+            else if (marker == 0xFF90 || marker == 0xFFD9)
+                break;
         }
     }
 

@@ -3,6 +3,9 @@
 // output boxes write real box headers, counted and handed on to their super-box or family
 // target (a simulated family target counts bytes instead of storing them). JPX sources and
 // targets are a plain stand-in: nothing in this surface opens one, so they answer as empty.
+// Sources and targets written in managed code are reached through their delegators: the core
+// reads, seeks and writes through the managed object's members; only counts cross, so what such
+// a source gives reads as zero bytes.
 using System;
 using System.Buffers.Binary;
 using System.Collections.Generic;
@@ -15,6 +18,12 @@ internal interface CompressedSourceState
 {
     /// <summary>Reads up to num_bytes into buf at offset; answers how many were read.</summary>
     int Read(byte[] buf, int offset, int num_bytes);
+
+    /// <summary>Moves to offset from the source's start; false where it cannot.</summary>
+    bool Seek(long offset);
+
+    /// <summary>The position from the source's start, or -1 where it has none.</summary>
+    long GetPos();
 }
 
 /// <summary>What the core writes to any compressed target; the state of each target kind
@@ -133,6 +142,69 @@ internal class InputBoxState : CompressedSourceState
         Array.Copy(src.data, pos, buf, offset, n);
         pos += n;
         return n;
+    }
+
+    /// <summary>Seeks within the box's contents, stopping at their ends.</summary>
+    public bool Seek(long offset)
+    {
+        if (src == null)
+            return false;
+        pos = box.contents + Math.Max(0, Math.Min(offset, box.end - box.contents));
+        return true;
+    }
+
+    public long GetPos()
+    {
+        return (src == null) ? -1 : pos - box.contents;
+    }
+}
+
+/// <summary>State of a compressed source written in managed code: reads, seeks and positions go
+/// to the managed object through the delegator; its slot is released with the state.</summary>
+internal sealed unsafe class NonnativeSourceState : CompressedSourceState, IDisposable
+{
+    internal _aux_delegator__miremex_compressed_source_nonnative* delegator;
+
+    /// <summary>The managed object tells how many bytes it read; they read as zero bytes.</summary>
+    public int Read(byte[] buf, int offset, int num_bytes)
+    {
+        int n = Math.Clamp(Module1.NonnativeSourceRead(delegator, num_bytes), 0, num_bytes);
+        Array.Clear(buf, offset, n);
+        return n;
+    }
+
+    public bool Seek(long offset)
+    {
+        return Module1.NonnativeSourceSeek(delegator, offset);
+    }
+
+    public long GetPos()
+    {
+        return Module1.NonnativeSourceGetPosition(delegator);
+    }
+
+    public void Dispose()
+    {
+        Module1.ReleaseCompressedSourceSlot(&delegator->slot);
+    }
+}
+
+/// <summary>State of a compressed target written in managed code: each write is told to the
+/// managed object's post_write; a false answer is a failed write.</summary>
+internal sealed unsafe class NonnativeTargetState : CompressedTargetState, IDisposable
+{
+    internal _aux_delegator__miremex_compressed_target_nonnative* delegator;
+
+    public bool Write(byte[] buf, int offset, int num_bytes)
+    {
+        if (!Module1.NonnativeTargetWrite(delegator, num_bytes))
+            throw new IOException("post_write: the target refused " + num_bytes + " bytes");
+        return true;
+    }
+
+    public void Dispose()
+    {
+        Module1.ReleaseCompressedTargetSlot(&delegator->slot);
     }
 }
 
@@ -270,6 +342,30 @@ internal sealed class JpxSourceState
 
 internal static unsafe partial class MiremexNative
 {
+    internal static miremex_compressed_source_nonnative* miremex_compressed_source_nonnative_construct(_aux_delegator__miremex_compressed_source_nonnative* d)
+    {
+        NativeHeap.SetState(d, new NonnativeSourceState { delegator = d });
+        return &d->native;
+    }
+
+    internal static miremex_compressed_target_nonnative* miremex_compressed_target_nonnative_construct(_aux_delegator__miremex_compressed_target_nonnative* d)
+    {
+        NativeHeap.SetState(d, new NonnativeTargetState { delegator = d });
+        return &d->native;
+    }
+
+    internal static bool miremex_compressed_source_seek(miremex_compressed_source* p, long offset)
+    {
+        CompressedSourceState s = NativeHeap.Find<CompressedSourceState>(p);
+        return s != null && s.Seek(offset);
+    }
+
+    internal static long miremex_compressed_source_get_pos(miremex_compressed_source* p)
+    {
+        CompressedSourceState s = NativeHeap.Find<CompressedSourceState>(p);
+        return (s == null) ? -1 : s.GetPos();
+    }
+
     internal static jp2_family_src* jp2_family_src_construct(jp2_family_src* p)
     {
         return p;

@@ -113,7 +113,8 @@ partial class Module1
         return NativeHeap.State<TiffDirState>(d);
     }
 
-    /// <summary>Reads the header at the source's position, then the first directory it names.</summary>
+    /// <summary>Reads the header at the source's position (its first 8 bytes before the rest),
+    /// then the first directory it names.</summary>
     unsafe internal static bool TiffdirOpendir(miremex_tiffdir* d, miremex_compressed_source* src)
     {
         CompressedSourceState s = NativeHeap.Find<CompressedSourceState>(src);
@@ -121,11 +122,13 @@ partial class Module1
             return false;
         MemoryStream all = new MemoryStream();
         byte[] buf = new byte[4096];
-        for (int n; (n = s.Read(buf, 0, buf.Length)) > 0; )
-            all.Write(buf, 0, n);
-        byte[] f = all.ToArray();
-        if (f.Length < 8 || f[0] != f[1] || (f[0] != 'I' && f[0] != 'M'))
+        int n = s.Read(buf, 0, 8);
+        if (n < 8 || buf[0] != buf[1] || (buf[0] != 'I' && buf[0] != 'M'))
             return false;
+        do
+            all.Write(buf, 0, n);
+        while ((n = s.Read(buf, 0, buf.Length)) > 0);
+        byte[] f = all.ToArray();
         bool little = f[0] == 'I';
         ulong magic = TiffDirState.Get(f, 2, 2, little);
         if (magic != 42 && magic != 43)

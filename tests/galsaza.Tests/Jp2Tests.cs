@@ -120,24 +120,53 @@ public class Jp2Tests
         Assert.Null(target.write_metadata());
     }
 
-    class PositionedSource : Ckdu_compressed_source_nonnative
+    class CountingTarget : Ckdu_compressed_target_nonnative
     {
-        public override long get_pos() => 42;
+        internal long written;
+        public override bool post_write(int num_bytes) { written += num_bytes; return true; }
     }
 
-    class RewritingTarget : Ckdu_compressed_target_nonnative
+    class CountingSource : Ckdu_compressed_source_nonnative
     {
-        public override bool start_rewrite(long backtrack) => backtrack <= 10;
+        internal long asked;
+        public override int post_read(int num_bytes) { asked += num_bytes; return num_bytes; }
     }
 
     [Fact]
-    public void J19_ManagedOverridesAnswerForTheBase()
+    public void J19_CoreWritesAndReadsThroughManagedObjectsAndInputBoxes()
     {
-        using Ckdu_compressed_source source = new PositionedSource();
-        Assert.Equal(42, source.get_pos());
-        Assert.Equal(0, source.get_capabilities());
-        using Ckdu_compressed_target target = new RewritingTarget();
-        Assert.True(target.start_rewrite(5));
-        Assert.False(target.end_rewrite());
+        using var managed = new CountingTarget();
+        using var tgt = new Cjp2_family_tgt();
+        tgt.open(managed);
+        using var target = new Cjp2_target();
+        target.open(tgt, 0);
+        target.write_header();
+        Assert.Equal(12 + 20 + 45, managed.written);
+        using var source = new CountingSource();
+        using var dir = new Ckdu_tiffdir();
+        Assert.False(dir.opendir(source)); // only counts cross: the header reads as zero bytes
+        Assert.Equal(8, source.asked);
+        using var comp = new Ckdu_region_compositor();
+        comp.create(source);
+        Assert.True(comp.waiting_for_stream_headers()); // no SOC among zero bytes
+        Assert.Equal(8 + 2, source.asked);
+        using var refusing = new Ckdu_compressed_target_nonnative();
+        Assert.Throws<IOException>(() => dir.write_header(refusing, 8));
+
+        string path = Jp2Files.WriteSmallJp2();
+        try
+        {
+            using var family = new Cjp2_family_src();
+            family.open(path);
+            using var box = new Cjp2_input_box();
+            Assert.True(box.open(family));
+            Assert.Equal(0, box.get_pos());
+            Assert.True(box.seek(2));
+            Assert.Equal(2, box.get_pos());
+        }
+        finally
+        {
+            File.Delete(path);
+        }
     }
 }
