@@ -284,8 +284,7 @@ namespace galsaza
 			this._kref = null;
 			if (!this._natively_owned && ptr != null)
 			{
-				// No destroy call precedes the free here; callers that created threads call
-				// destroy() first.
+				Module1.ThreadEntityDestroy(ptr);
 				Module1.ThreadEntityFree((void*)ptr);
 			}
 			GC.KeepAlive(this);
@@ -1013,6 +1012,7 @@ namespace galsaza
 			this._kref = null;
 			if (!this._natively_owned && ptr != null)
 			{
+				Module1.Mj2SourceClose(ptr);
 				Module1.delete((void*)ptr);
 			}
 			GC.KeepAlive(this);

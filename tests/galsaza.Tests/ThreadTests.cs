@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Linq;
 using System.Threading;
 using galsaza;
 using Xunit;
@@ -14,6 +16,16 @@ public class ThreadTests
         return result;
     }
 
+    static int GroupWorkers()
+    {
+        // A thread that ends while the list is read leaves its folder missing.
+        return Directory.GetDirectories("/proc/self/task").Count(t =>
+        {
+            try { return File.ReadAllText(t + "/comm").StartsWith("thread group"); }
+            catch (IOException) { return false; }
+        });
+    }
+
     [Fact]
     public void J11_GroupRunsAddedThreadsUntilDestroyed()
     {
@@ -27,6 +39,13 @@ public class ThreadTests
         Assert.Null(OnOtherThread(() => env.get_current_thread_entity()));
         Assert.True(env.destroy());
         Assert.Equal(0, env.get_num_threads());
+
+        var undestroyed = new Ckdu_thread_entity();
+        undestroyed.create();
+        Assert.True(undestroyed.add_thread());
+        Assert.True(SpinWait.SpinUntil(() => GroupWorkers() == 1, 5000));
+        undestroyed.Dispose();
+        Assert.True(SpinWait.SpinUntil(() => GroupWorkers() == 0, 5000));
     }
 
     [Fact]
