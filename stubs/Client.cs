@@ -1,4 +1,4 @@
-// Stand-in for the native core's JPIP cache and client (J16). The cache is real: databins keyed
+// Stand-in for the native core's JPIP cache and client. The cache is real: databins keyed
 // by class, codestream and bin id, with their bytes, final flag, recency order, byte counts per
 // class and peak held. The client's connection is a plain stand-in: it opens no socket, keeps the
 // server, request, mode, queues, posted windows and translator, and answers from them; its

@@ -1,5 +1,5 @@
 // Stand-in for the native core's global helpers, line buffers, colour transforms and coding
-// engines (J2, J3, J14). The helpers, line buffers and RGB<->YCC transforms are real; codestream
+// engines. The helpers, line buffers and RGB<->YCC transforms are real; codestream
 // coding is out of reach, so the engines and colour converter are a plain stand-in that keeps
 // whether they were started (or set up) and answers from it.
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for the native core's region compositor (J15): a plain stand-in, since compositing
+// Stand-in for the native core's region compositor: a plain stand-in, since compositing
 // pixels is out of reach. It keeps its source, scale, flips, layers, buffers and buffer queue.
 // The image size comes from the source's header (a JP2 source after read_header, an MJ2 video
 // track's header, the SIZ marker of a JPX file's first codestream, a raw codestream source's main

@@ -1,4 +1,4 @@
-// Stand-in for the native core's rectangles, points, range sets and JPIP windows (J1, J4, J5).
+// Stand-in for the native core's rectangles, points, range sets and JPIP windows.
 // Rectangles, points and range sets are computed for real; windows are a plain stand-in that
 // keeps region, resolution, metadata requests and context expansions and answers from them.
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for the native core's JP2/JPX file, box and source/target objects (J6-J9, J19).
+// Stand-in for the native core's JP2/JPX file, box and source/target objects.
 // Family sources read whole files; input boxes read real box headers and contents from them;
 // output boxes write real box headers, counted and handed on to their super-box or family
 // target (a simulated family target counts bytes instead of storing them). JPX sources and

@@ -1,4 +1,4 @@
-// Stand-in for the native core's message sinks (J13). A message made in managed code is an
+// Stand-in for the native core's message sinks. A message made in managed code is an
 // _aux_delegator__miremex_message: what the core writes to it goes on to the managed object.
 // A formatter indents each line it passes on by its master indent.
 using System;

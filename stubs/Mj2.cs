@@ -1,4 +1,4 @@
-// Stand-in for the native core's MJ2 (Motion JPEG 2000) tracks (J10). The source reads the real
+// Stand-in for the native core's MJ2 (Motion JPEG 2000) tracks. The source reads the real
 // boxes of the file its family source opened: signature, file-type brand, and the movie box's
 // tracks (track header, handler, video media header); a track's type is its handler type
 // ('vide' for video), 0 when there is no such track. What needs MJ2 sample tables is plain: a

@@ -1,4 +1,4 @@
-// Plain stand-in for the native core's codestream parameter clusters and output (J12): the
+// Plain stand-in for the native core's codestream parameter clusters and output: the
 // attribute tables are out of reach, so it keeps the parameter tree (clusters in link order,
 // per-tile and per-component objects and their instances, marks, finalized state) and answers
 // every member from it.

@@ -1,4 +1,4 @@
-// Stand-in for the native core's JPIP server objects (J17): a plain stand-in. Serving image data
+// Stand-in for the native core's JPIP server objects: a plain stand-in. Serving image data
 // is out of reach, so the server keeps its target, chunk sizes, current window and the client's
 // cache model, and answers from them. Nothing here opens a server target on a file, so a target
 // holds no codestreams: it has no codestream ranges and no regions of interest, and a server on

@@ -1,4 +1,4 @@
-// Stand-in for the native core's thread groups (J11): real threads and real locks. The group
+// Stand-in for the native core's thread groups: real threads and real locks. The group
 // lives in the state of the entity it was created on; added threads only wait to be ended
 // (this surface hands them no work), and `destroy` ends them all.
 using System;

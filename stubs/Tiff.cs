@@ -1,4 +1,4 @@
-// Stand-in for the native core's TIFF directories (J18): real. A directory is classic TIFF or
+// Stand-in for the native core's TIFF directories: real. A directory is classic TIFF or
 // BigTIFF, little- or big-endian; its tags are kept in tag order and the header and directory
 // are written to a compressed target and read from a compressed source as TIFF lays them out.
 // A tag type carries the tag number in its upper 16 bits and the TIFF field type in its lower 16.

@@ -12,7 +12,7 @@ public class ClientTests
     }
 
     [Fact]
-    public void J16_CacheDatabinsRecencyAndAttach()
+    public void CacheDatabinsRecencyAndAttach()
     {
         using var cache = new CountingCache();
         cache.add_to_databin(0, 0, 5, new byte[] { 1, 2, 3 }, 0, 3, false);
@@ -41,7 +41,7 @@ public class ClientTests
     }
 
     [Fact]
-    public void J16_PieceAfterHoleDoesNotLengthenDatabin()
+    public void PieceAfterHoleDoesNotLengthenDatabin()
     {
         using var cache = new Ckdu_cache();
         cache.add_to_databin(1, 2, 3, new byte[] { 1, 2 }, 0, 2, false);
@@ -53,7 +53,7 @@ public class ClientTests
     }
 
     [Fact]
-    public void J16_ClientConnectPostAndDisconnect()
+    public void ClientConnectPostAndDisconnect()
     {
         using var client = new Ckdu_client();
         Assert.Equal("Not connected.", client.get_status());
@@ -89,7 +89,7 @@ public class ClientTests
     }
 
     [Fact]
-    public void J16_ConnectWithoutServerFails()
+    public void ConnectWithoutServerFails()
     {
         using var client = new Ckdu_client();
         Assert.ThrowsAny<Exception>(() => client.connect("", null, "image.jp2", null, null));

@@ -47,7 +47,7 @@ public class CompositorTests
     }
 
     [Fact]
-    public void J15_CompositionDimsFollowScaleAndFlips()
+    public void CompositionDimsFollowScaleAndFlips()
     {
         var comp = new Ckdu_region_compositor();
         WithSource(comp, src =>

@@ -4,7 +4,7 @@ using Xunit;
 public class GeometryTests
 {
     [Fact]
-    public void J1_WindowRegionIsWrittenInPlaceAndCompared()
+    public void WindowRegionIsWrittenInPlaceAndCompared()
     {
         using var w = new Ckdu_window();
         using var v = new Ckdu_window();
@@ -44,7 +44,7 @@ public class GeometryTests
     }
 
     [Fact]
-    public void J4_ContextExpansionRangeSets()
+    public void ContextExpansionRangeSets()
     {
         using var w = new Ckdu_window();
         Ckdu_range_set a = w.create_context_expansion(0), b = w.create_context_expansion(1);
@@ -85,7 +85,7 @@ public class GeometryTests
     }
 
     [Fact]
-    public void J5_WindowMetadataRequestsCopyAndInit()
+    public void WindowMetadataRequestsCopyAndInit()
     {
         using var a = new Ckdu_window();
         using var b = new Ckdu_window();

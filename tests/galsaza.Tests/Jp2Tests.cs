@@ -6,7 +6,7 @@ using Xunit;
 public class Jp2Tests
 {
     [Fact]
-    public void J6_ReadsBoxesAndHeaderOfJp2File()
+    public void ReadsBoxesAndHeaderOfJp2File()
     {
         string path = Jp2Files.WriteSmallJp2();
         try
@@ -37,7 +37,7 @@ public class Jp2Tests
     }
 
     [Fact]
-    public void J6_RejectsMissingAndNonJp2Files()
+    public void RejectsMissingAndNonJp2Files()
     {
         using Cjp2_family_src family = new Cjp2_family_src();
         Assert.ThrowsAny<IOException>(() => family.open(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".jp2")));
@@ -57,7 +57,7 @@ public class Jp2Tests
     }
 
     [Fact]
-    public void J9_ChannelMappingFollowsImageHeader()
+    public void ChannelMappingFollowsImageHeader()
     {
         string path = Jp2Files.WriteSmallJp2(components: 3);
         try
@@ -81,7 +81,7 @@ public class Jp2Tests
     }
 
     [Fact]
-    public void J7_OutputBoxesCountWhatIsWritten()
+    public void OutputBoxesCountWhatIsWritten()
     {
         using Cjp2_family_tgt tgt = new Cjp2_family_tgt();
         tgt.open(0L);
@@ -109,7 +109,7 @@ public class Jp2Tests
     }
 
     [Fact]
-    public void J8_NewJpxObjectsAreEmpty()
+    public void NewJpxObjectsAreEmpty()
     {
         using Cjpx_source source = new Cjpx_source();
         Assert.Null(source.get_ultimate_src());
@@ -133,7 +133,7 @@ public class Jp2Tests
     }
 
     [Fact]
-    public void J19_CoreWritesAndReadsThroughManagedObjectsAndInputBoxes()
+    public void CoreWritesAndReadsThroughManagedObjectsAndInputBoxes()
     {
         using var managed = new CountingTarget();
         using var tgt = new Cjp2_family_tgt();

@@ -34,7 +34,7 @@ public class Mj2Tests
     }
 
     [Fact]
-    public void J10_VideoTrackOfAnMj2FileIsFoundAndDescribed()
+    public void VideoTrackOfAnMj2FileIsFoundAndDescribed()
     {
         string path = WriteMj2("mjp2");
         try
@@ -68,7 +68,7 @@ public class Mj2Tests
     }
 
     [Fact]
-    public void J10_Jp2FileIsIncompatible()
+    public void Jp2FileIsIncompatible()
     {
         string path = WriteMj2("jp2 ");
         try

@@ -5,7 +5,7 @@ using Xunit;
 public class ServeTests
 {
     [Fact]
-    public void J17_ServerKeepsItsWindowAndAnEmptyTargetHasNoRangesOrRegions()
+    public void ServerKeepsItsWindowAndAnEmptyTargetHasNoRangesOrRegions()
     {
         using var target = new Ckdu_servex();
         var serve = new Ckdu_serve();

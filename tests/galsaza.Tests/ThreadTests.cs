@@ -27,7 +27,7 @@ public class ThreadTests
     }
 
     [Fact]
-    public void J11_GroupRunsAddedThreadsUntilDestroyed()
+    public void GroupRunsAddedThreadsUntilDestroyed()
     {
         using var env = new Ckdu_thread_env();
         env.create();
@@ -49,7 +49,7 @@ public class ThreadTests
     }
 
     [Fact]
-    public void J11_LockHeldByOneThreadIsNotTakenByAnother()
+    public void LockHeldByOneThreadIsNotTakenByAnother()
     {
         using var group = new Ckdu_thread_entity();
         group.create();

@@ -34,7 +34,7 @@ public class TiffTests
     }
 
     [Fact]
-    public void J18_DirectoryTagsAreReadCopiedAndWrittenAsTiffLaysThemOut()
+    public void DirectoryTagsAreReadCopiedAndWrittenAsTiffLaysThemOut()
     {
         string path = Path.GetTempFileName();
         try
