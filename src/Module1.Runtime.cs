@@ -51,10 +51,10 @@ internal partial class Module1
 	{
 		// The slot holds a GCHandle as a raw 64-bit value; it is read back, freed, then zeroed so
 		// a later release or read sees no live handle.
-		IntPtr pointer = new IntPtr(*(long*)(void*)slot);
+		IntPtr pointer = new IntPtr(*(long*)slot);
 		GCHandle handle = (GCHandle)pointer;
 		handle.Free();
-		*(long*)(void*)slot = 0L;
+		*(long*)slot = 0L;
 	}
 
 	[SecuritySafeCritical]
@@ -64,7 +64,7 @@ internal partial class Module1
 		// A slot starts as a handle to null; the Set methods fill in the target later, so Get
 		// returns null until then.
 		IntPtr value = (IntPtr)GCHandle.Alloc(null);
-		*(long*)(void*)slot = (long)value;
+		*(long*)slot = (long)value;
 		return slot;
 	}
 
@@ -73,7 +73,7 @@ internal partial class Module1
 	{
 		// Reads the stored handle; the slot must have been allocated and not yet released, or the
 		// cast to GCHandle fails.
-		IntPtr pointer = new IntPtr(*(long*)(void*)slot);
+		IntPtr pointer = new IntPtr(*(long*)slot);
 		GCHandle handle = (GCHandle)pointer;
 		return (galsaza.Ckdu_region_compositor)handle.Target;
 	}
@@ -84,7 +84,7 @@ internal partial class Module1
 	{
 		// Replaces the target in place, so the handle value stored in the slot never changes after
 		// allocation.
-		IntPtr pointer = new IntPtr(*(long*)(void*)slot);
+		IntPtr pointer = new IntPtr(*(long*)slot);
 		GCHandle handle = (GCHandle)pointer;
 		handle.Target = value;
 		return slot;
@@ -96,10 +96,10 @@ internal partial class Module1
 	{
 		// Frees the handle and clears the slot; calling this twice would read a zero handle on the
 		// second call.
-		IntPtr pointer = new IntPtr(*(long*)(void*)slot);
+		IntPtr pointer = new IntPtr(*(long*)slot);
 		GCHandle handle = (GCHandle)pointer;
 		handle.Free();
-		*(long*)(void*)slot = 0L;
+		*(long*)slot = 0L;
 	}
 
 	[SecuritySafeCritical]
@@ -107,7 +107,7 @@ internal partial class Module1
 	internal unsafe static RegionCompositorSlot* AllocRegionCompositorSlot(RegionCompositorSlot* slot)
 	{
 		IntPtr value = (IntPtr)GCHandle.Alloc(null);
-		*(long*)(void*)slot = (long)value;
+		*(long*)slot = (long)value;
 		return slot;
 	}
 
@@ -115,7 +115,7 @@ internal partial class Module1
 	internal unsafe static galsaza.Ckdu_message GetMessage(MessageSlot* slot)
 	{
 		// Returns null if no message has been set since the slot was allocated.
-		IntPtr pointer = new IntPtr(*(long*)(void*)slot);
+		IntPtr pointer = new IntPtr(*(long*)slot);
 		GCHandle handle = (GCHandle)pointer;
 		return (galsaza.Ckdu_message)handle.Target;
 	}
@@ -124,7 +124,7 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static MessageSlot* SetMessage(MessageSlot* slot, galsaza.Ckdu_message value)
 	{
-		IntPtr pointer = new IntPtr(*(long*)(void*)slot);
+		IntPtr pointer = new IntPtr(*(long*)slot);
 		GCHandle handle = (GCHandle)pointer;
 		handle.Target = value;
 		return slot;
@@ -134,10 +134,10 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static void ReleaseMessageSlot(MessageSlot* slot)
 	{
-		IntPtr pointer = new IntPtr(*(long*)(void*)slot);
+		IntPtr pointer = new IntPtr(*(long*)slot);
 		GCHandle handle = (GCHandle)pointer;
 		handle.Free();
-		*(long*)(void*)slot = 0L;
+		*(long*)slot = 0L;
 	}
 
 	[SecuritySafeCritical]
@@ -145,14 +145,14 @@ internal partial class Module1
 	internal unsafe static MessageSlot* AllocMessageSlot(MessageSlot* slot)
 	{
 		IntPtr value = (IntPtr)GCHandle.Alloc(null);
-		*(long*)(void*)slot = (long)value;
+		*(long*)slot = (long)value;
 		return slot;
 	}
 
 	[SecuritySafeCritical]
 	internal unsafe static galsaza.Ckdu_compressed_target_nonnative GetCompressedTarget(CompressedTargetSlot* slot)
 	{
-		IntPtr pointer = new IntPtr(*(long*)(void*)slot);
+		IntPtr pointer = new IntPtr(*(long*)slot);
 		GCHandle handle = (GCHandle)pointer;
 		return (galsaza.Ckdu_compressed_target_nonnative)handle.Target;
 	}
@@ -162,7 +162,7 @@ internal partial class Module1
 	internal unsafe static CompressedTargetSlot* SetCompressedTarget(CompressedTargetSlot* slot, galsaza.Ckdu_compressed_target_nonnative value)
 	{
 		// The slot is reused for every assignment; only Release frees the handle.
-		IntPtr pointer = new IntPtr(*(long*)(void*)slot);
+		IntPtr pointer = new IntPtr(*(long*)slot);
 		GCHandle handle = (GCHandle)pointer;
 		handle.Target = value;
 		return slot;
@@ -172,10 +172,10 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static void ReleaseCompressedTargetSlot(CompressedTargetSlot* slot)
 	{
-		IntPtr pointer = new IntPtr(*(long*)(void*)slot);
+		IntPtr pointer = new IntPtr(*(long*)slot);
 		GCHandle handle = (GCHandle)pointer;
 		handle.Free();
-		*(long*)(void*)slot = 0L;
+		*(long*)slot = 0L;
 	}
 
 	[SecuritySafeCritical]
@@ -183,14 +183,14 @@ internal partial class Module1
 	internal unsafe static CompressedTargetSlot* AllocCompressedTargetSlot(CompressedTargetSlot* slot)
 	{
 		IntPtr value = (IntPtr)GCHandle.Alloc(null);
-		*(long*)(void*)slot = (long)value;
+		*(long*)slot = (long)value;
 		return slot;
 	}
 
 	[SecuritySafeCritical]
 	internal unsafe static galsaza.Ckdu_compressed_source_nonnative GetCompressedSource(CompressedSourceSlot* slot)
 	{
-		IntPtr pointer = new IntPtr(*(long*)(void*)slot);
+		IntPtr pointer = new IntPtr(*(long*)slot);
 		GCHandle handle = (GCHandle)pointer;
 		return (galsaza.Ckdu_compressed_source_nonnative)handle.Target;
 	}
@@ -199,7 +199,7 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static CompressedSourceSlot* SetCompressedSource(CompressedSourceSlot* slot, galsaza.Ckdu_compressed_source_nonnative value)
 	{
-		IntPtr pointer = new IntPtr(*(long*)(void*)slot);
+		IntPtr pointer = new IntPtr(*(long*)slot);
 		GCHandle handle = (GCHandle)pointer;
 		handle.Target = value;
 		return slot;
@@ -209,10 +209,10 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static void ReleaseCompressedSourceSlot(CompressedSourceSlot* slot)
 	{
-		IntPtr pointer = new IntPtr(*(long*)(void*)slot);
+		IntPtr pointer = new IntPtr(*(long*)slot);
 		GCHandle handle = (GCHandle)pointer;
 		handle.Free();
-		*(long*)(void*)slot = 0L;
+		*(long*)slot = 0L;
 	}
 
 	[SecuritySafeCritical]
@@ -220,14 +220,14 @@ internal partial class Module1
 	internal unsafe static CompressedSourceSlot* AllocCompressedSourceSlot(CompressedSourceSlot* slot)
 	{
 		IntPtr value = (IntPtr)GCHandle.Alloc(null);
-		*(long*)(void*)slot = (long)value;
+		*(long*)slot = (long)value;
 		return slot;
 	}
 
 	[SecuritySafeCritical]
 	internal unsafe static galsaza.Ckdu_client_notifier GetClientNotifier(ClientNotifierSlot* slot)
 	{
-		IntPtr pointer = new IntPtr(*(long*)(void*)slot);
+		IntPtr pointer = new IntPtr(*(long*)slot);
 		GCHandle handle = (GCHandle)pointer;
 		return (galsaza.Ckdu_client_notifier)handle.Target;
 	}
@@ -236,7 +236,7 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static ClientNotifierSlot* SetClientNotifier(ClientNotifierSlot* slot, galsaza.Ckdu_client_notifier value)
 	{
-		IntPtr pointer = new IntPtr(*(long*)(void*)slot);
+		IntPtr pointer = new IntPtr(*(long*)slot);
 		GCHandle handle = (GCHandle)pointer;
 		handle.Target = value;
 		return slot;
@@ -246,10 +246,10 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static void ReleaseClientNotifierSlot(ClientNotifierSlot* slot)
 	{
-		IntPtr pointer = new IntPtr(*(long*)(void*)slot);
+		IntPtr pointer = new IntPtr(*(long*)slot);
 		GCHandle handle = (GCHandle)pointer;
 		handle.Free();
-		*(long*)(void*)slot = 0L;
+		*(long*)slot = 0L;
 	}
 
 	[SecuritySafeCritical]
@@ -257,14 +257,14 @@ internal partial class Module1
 	internal unsafe static ClientNotifierSlot* AllocClientNotifierSlot(ClientNotifierSlot* slot)
 	{
 		IntPtr value = (IntPtr)GCHandle.Alloc(null);
-		*(long*)(void*)slot = (long)value;
+		*(long*)slot = (long)value;
 		return slot;
 	}
 
 	[SecuritySafeCritical]
 	internal unsafe static galsaza.Ckdu_cache GetCache(CacheSlot* slot)
 	{
-		IntPtr pointer = new IntPtr(*(long*)(void*)slot);
+		IntPtr pointer = new IntPtr(*(long*)slot);
 		GCHandle handle = (GCHandle)pointer;
 		return (galsaza.Ckdu_cache)handle.Target;
 	}
@@ -273,7 +273,7 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static CacheSlot* SetCache(CacheSlot* slot, galsaza.Ckdu_cache value)
 	{
-		IntPtr pointer = new IntPtr(*(long*)(void*)slot);
+		IntPtr pointer = new IntPtr(*(long*)slot);
 		GCHandle handle = (GCHandle)pointer;
 		handle.Target = value;
 		return slot;
@@ -283,10 +283,10 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static void ReleaseCacheSlot(CacheSlot* slot)
 	{
-		IntPtr pointer = new IntPtr(*(long*)(void*)slot);
+		IntPtr pointer = new IntPtr(*(long*)slot);
 		GCHandle handle = (GCHandle)pointer;
 		handle.Free();
-		*(long*)(void*)slot = 0L;
+		*(long*)slot = 0L;
 	}
 
 	[DebuggerStepThrough]
@@ -294,7 +294,7 @@ internal partial class Module1
 	internal unsafe static CacheSlot* AllocCacheSlot(CacheSlot* slot)
 	{
 		IntPtr value = (IntPtr)GCHandle.Alloc(null);
-		*(long*)(void*)slot = (long)value;
+		*(long*)slot = (long)value;
 		return slot;
 	}
 
@@ -302,7 +302,7 @@ internal partial class Module1
 	{
 		// Carries both the load failure and the failure raised while cleaning up after it, so
 		// neither is lost.
-		throw new ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
+		throw new ModuleLoadExceptionHandlerException(ModuleLoadException.Nested, innerException, nestedException);
 	}
 
 	internal static void ThrowLoadFailure(string errorMessage)
@@ -324,8 +324,7 @@ internal partial class Module1
 	internal static bool __scrt_is_safe_for_managed_code()
 	{
 		// Reasons 0 and 1 report not safe for managed code; every other value reports safe.
-		uint reason = __scrt_native_dllmain_reason;
-		switch (reason)
+		switch (__scrt_native_dllmain_reason)
 		{
 		case 0u:
 		case 1u:
@@ -347,18 +346,9 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool NeedsNativeShutdown()
 	{
-		int result;
 		// Native shutdown is needed in either of two conditions; the second also requires the
 		// native startup state to be uninitialized.
-		if ((bir() && !ajk) || (bis() && !ajq && __scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized))
-		{
-			result = 1;
-		}
-		else
-		{
-			result = 0;
-		}
-		return (byte)result != 0;
+		return (bir() && !ajk) || (bis() && !ajq && __scrt_current_native_startup_state == __scrt_native_startup_state.uninitialized);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -453,9 +443,9 @@ internal partial class Module1
 		{
 			// Only the caller that brings the count to zero performs the final teardown, after the
 			// app exit callbacks have run.
-			bool flag = Interlocked.Decrement(ref ajl) == 0;
+			bool last = Interlocked.Decrement(ref ajl) == 0;
 			RunAppExitCallback();
-			if (flag)
+			if (last)
 			{
 				bjm();
 			}
@@ -506,7 +496,7 @@ internal partial class Module1
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 	internal unsafe static void LoadNativeModule(LanguageSupport* support)
 	{
-		bool flag = false;
+		bool incremented = false;
 		// The increment sits in a finally block so it cannot be interrupted between the increment
 		// and setting the flag, keeping the count and the flag consistent.
 		RuntimeHelpers.PrepareConstrainedRegions();
@@ -520,14 +510,14 @@ internal partial class Module1
 			finally
 			{
 				Interlocked.Increment(ref ajl);
-				flag = true;
+				incremented = true;
 			}
 			bjj(support);
 		}
 		catch (Exception ex)
 		{
 			// The count is only decremented if it was actually incremented.
-			if (flag)
+			if (incremented)
 			{
 				ReleaseOnFailure(support, ex);
 			}
@@ -537,7 +527,7 @@ internal partial class Module1
 		}
 		catch
 		{
-			if (flag)
+			if (incremented)
 			{
 				ReleaseOnFailure(support, null);
 			}
@@ -548,7 +538,7 @@ internal partial class Module1
 	[SecuritySafeCritical]
 	internal unsafe static string GetErrorMessage(ErrorMessageSlot* slot)
 	{
-		IntPtr pointer = new IntPtr(*(long*)(void*)slot);
+		IntPtr pointer = new IntPtr(*(long*)slot);
 		GCHandle handle = (GCHandle)pointer;
 		return (string)handle.Target;
 	}
@@ -557,7 +547,7 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static ErrorMessageSlot* SetErrorMessage(ErrorMessageSlot* slot, string message)
 	{
-		IntPtr pointer = new IntPtr(*(long*)(void*)slot);
+		IntPtr pointer = new IntPtr(*(long*)slot);
 		GCHandle handle = (GCHandle)pointer;
 		handle.Target = message;
 		return slot;
@@ -567,10 +557,10 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static void ReleaseErrorMessageSlot(ErrorMessageSlot* slot)
 	{
-		IntPtr pointer = new IntPtr(*(long*)(void*)slot);
+		IntPtr pointer = new IntPtr(*(long*)slot);
 		GCHandle handle = (GCHandle)pointer;
 		handle.Free();
-		*(long*)(void*)slot = 0L;
+		*(long*)slot = 0L;
 	}
 
 	[SecuritySafeCritical]
@@ -578,7 +568,7 @@ internal partial class Module1
 	internal unsafe static ErrorMessageSlot* AllocErrorMessageSlot(ErrorMessageSlot* slot)
 	{
 		IntPtr value = (IntPtr)GCHandle.Alloc(null);
-		*(long*)(void*)slot = (long)value;
+		*(long*)slot = (long)value;
 		return slot;
 	}
 
@@ -615,16 +605,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool HasAltValue()
 	{
-		int result;
-		if (bka() == null)
-		{
-			result = 0;
-		}
-		else
-		{
-			result = 1;
-		}
-		return (byte)result != 0;
+		return bka() != null;
 	}
 
 	[SecurityCritical]
@@ -717,15 +698,13 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static int _initatexit_m()
 	{
-		bool flag = true;
 		int result = 0;
-		if (AcquireScope() == flag)
+		if (AcquireScope())
 		{
 			// 256 bytes hold 32 pointer-sized entries on a 64-bit process, which matches the
 			// capacity of 32 set below.
-			IntPtr intPtr = Marshal.AllocHGlobal(256);
 			// Begin and end start equal, so the list is empty; the pointer is stored encoded.
-			alr = (delegate*<void>*)EncodePointer(intPtr.ToPointer());
+			alr = (delegate*<void>*)EncodePointer(Marshal.AllocHGlobal(256).ToPointer());
 			alv = alr;
 			als = 32uL;
 			result = 1;
@@ -737,11 +716,9 @@ internal partial class Module1
 	[SecurityCritical]
 	internal unsafe static int _initatexit_app_domain()
 	{
-		bool flag = true;
-		if (AcquireScope() == flag)
+		if (AcquireScope())
 		{
-			IntPtr intPtr = Marshal.AllocHGlobal(256);
-			__onexitbegin_app_domain = (delegate*<void>*)EncodePointer(intPtr.ToPointer());
+			__onexitbegin_app_domain = (delegate*<void>*)EncodePointer(Marshal.AllocHGlobal(256).ToPointer());
 			__onexitend_app_domain = __onexitbegin_app_domain;
 			__exit_list_size_app_domain = 32uL;
 		}

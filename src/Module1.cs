@@ -21,7 +21,7 @@ partial class Module1
     /// </summary>
     unsafe internal static miremex_mutex *ResetMutexHandle(miremex_mutex* _n)
     {
-      *(long*)((byte*)_n + 0) = 0L;
+      *(long*)_n = 0L;
       return _n;
     }
     
@@ -30,9 +30,7 @@ partial class Module1
     {
       // A handle is present exactly when the 64-bit slot is non-zero. The same test is repeated
       // for every wrapped type below.
-      return (*(long*)((byte*)_n + 0)) == 0L
-      ? false
-      : true;
+      return *(long*)_n != 0L;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
@@ -41,18 +39,18 @@ partial class Module1
       // The slot is always zeroed after this, even when CloseHandle fails, so a failed close
       // cannot be retried through this wrapper. The result is true only if a non-zero handle was
       // closed and CloseHandle returned 1.
-      ulong handle = (ulong)(*(long*)((byte*)_n + 0));
+      ulong handle = (ulong)*(long*)_n;
       bool success = false;
       if (handle != 0 && CloseHandle(handle) == 1)
         success = true;
-      *(long*)((byte*)_n + 0) = 0L;
+      *(long*)_n = 0L;
       return success;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool WaitMutex(miremex_mutex* _n)
     {
-      ulong handle = (ulong)(*(long*)((byte*)_n + 0));
+      ulong handle = (ulong)*(long*)_n;
       // Passing 0xffffffff waits with no timeout. A return value of 0 means the object was
       // signalled, and only that counts as success. An abandoned or failed wait returns false, and
       // a zero handle returns false without waiting.
@@ -64,7 +62,7 @@ partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool TryWaitMutex(miremex_mutex* _n)
     {
-      ulong handle = (ulong)(*(long*)((byte*)_n + 0));
+      ulong handle = (ulong)*(long*)_n;
       // A zero timeout polls once and returns at once. The result is true only if the mutex was
       // acquired without blocking.
       if (handle != 0 && WaitForSingleObject(handle, 0) == 0)
@@ -75,7 +73,7 @@ partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool ReleaseMutex2(miremex_mutex* _n)
     {
-      ulong handle = (ulong)(*(long*)((byte*)_n + 0));
+      ulong handle = (ulong)*(long*)_n;
       // Releasing fails, and this returns false, when the slot is zero or ReleaseMutex does not
       // return 1, for example when the calling thread does not own the mutex.
       if (handle != 0 && ReleaseMutex(handle) == 1)
@@ -107,7 +105,7 @@ partial class Module1
     {
       // The handle slot is not cleared after closing. Calling this twice on the same element
       // passes the same value to CloseNativeHandle again.
-      ulong handle = (ulong)(*(long*)((byte*)_n + 0));
+      ulong handle = (ulong)*(long*)_n;
       if (handle != 0)
       {
         CloseNativeHandle(handle);
@@ -121,7 +119,7 @@ partial class Module1
     /// </summary>
     unsafe internal static void* DestroyQueueElement(miremex_message_queue.miremex_msg_queue_elt* _n, uint flags)
     {
-      ulong handle = (ulong)(*(long*)((byte*)_n + 0));
+      ulong handle = (ulong)*(long*)_n;
       if (handle != 0)
       {
         CloseNativeHandle(handle);
@@ -137,12 +135,12 @@ partial class Module1
     
     unsafe internal static int GetCoordY(miremex_coords* _n)
     {
-      return *(int*)((byte*)_n + 0);
+      return *(int*)_n;
     }
     
     unsafe internal static void SetCoordY(miremex_coords* _n, int y_)
     {
-      *(int*)((byte*)_n + 0) = y_;
+      *(int*)_n = y_;
     }
     
     /// <summary>
@@ -162,16 +160,14 @@ partial class Module1
     
     unsafe internal static miremex_codestream_comment* ResetCommentHandle(miremex_codestream_comment* _n)
     {
-      *(long*)((byte*)_n + 0) = 0L;
+      *(long*)_n = 0L;
       return _n;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool HasCommentHandle(miremex_codestream_comment* _n)
     {
-      return (*(long*)((byte*)_n + 0)) == 0L
-      ? false
-      : true;
+      return *(long*)_n != 0L;
     }
     
     /// <summary>
@@ -244,72 +240,62 @@ partial class Module1
     
     unsafe internal static miremex_codestream *ResetCodestreamHandle(miremex_codestream* _n)
     {
-      *(long*)((byte*)_n + 0) = 0L;
+      *(long*)_n = 0L;
       return _n;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool HasCodestreamHandle(miremex_codestream* _n)
     {
-      return (*(long*)((byte*)_n + 0)) == 0L
-      ? false
-      : true;
+      return *(long*)_n != 0L;
     }
     
     unsafe internal static miremex_tile *ResetTileHandle(miremex_tile* _n)
     {
-      *(long*)((byte*)_n + 0) = 0L;
+      *(long*)_n = 0L;
       return _n;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool HasTileHandle(miremex_tile* _n)
     {
-      return (*(long*)((byte*)_n + 0)) == 0L
-      ? false
-      : true;
+      return *(long*)_n != 0L;
     }
     
     unsafe internal static miremex_tile_comp *ResetTileCompHandle(miremex_tile_comp* _n)
     {
-      *(long*)((byte*)_n + 0) = 0L;
+      *(long*)_n = 0L;
       return _n;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool HasTileCompHandle(miremex_tile_comp* _n)
     {
-      return (*(long*)((byte*)_n + 0)) == 0L
-      ? false
-      : true;
+      return *(long*)_n != 0L;
     }
     
     unsafe internal static miremex_resolution *ResetResolutionHandle(miremex_resolution* _n)
     {
-      *(long*)((byte*)_n + 0) = 0L;
+      *(long*)_n = 0L;
       return _n;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool HasResolutionHandle(miremex_resolution* _n)
     {
-      return (*(long*)((byte*)_n + 0)) == 0L
-      ? false
-      : true;
+      return *(long*)_n != 0L;
     }
     
     unsafe internal static miremex_node *ResetNodeHandle(miremex_node* _n)
     {
-      *(long*)((byte*)_n + 0) = 0L;
+      *(long*)_n = 0L;
       return _n;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool HasNodeHandle(miremex_node* _n)
     {
-      return (*(long*)((byte*)_n + 0)) == 0L
-      ? false
-      : true;
+      return *(long*)_n != 0L;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
@@ -317,35 +303,31 @@ partial class Module1
     {
       // This compares only the 64-bit handle slots, so two wrappers are equal when they refer to
       // the same native node. Two empty wrappers also compare equal.
-      return ((*(long*)((byte*)src + 0)) == (*(long*)((byte*)_n + 0)) ? (bool)(true) : (bool)(false));
+      return *(long*)src == *(long*)_n;
     }
     
     unsafe internal static miremex_subband *ResetSubbandHandle(miremex_subband* _n)
     {
-      *(long*)((byte*)_n + 0) = 0L;
+      *(long*)_n = 0L;
       return _n;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool HasSubbandHandle(miremex_subband* _n)
     {
-      return (*(long*)((byte*)_n + 0)) == 0L
-      ? false
-      : true;
+      return *(long*)_n != 0L;
     }
     
     unsafe internal static miremex_precinct *ResetPrecinctHandle(miremex_precinct* _n)
     {
-      *(long*)((byte*)_n + 0) = 0L;
+      *(long*)_n = 0L;
       return _n;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool HasPrecinctHandle(miremex_precinct* _n)
     {
-      return (*(long*)((byte*)_n + 0)) == 0L
-      ? false
-      : true;
+      return *(long*)_n != 0L;
     }
     
     unsafe internal static miremex_thread_env *ThreadEnvFromEntity(miremex_thread_env* _n)
@@ -355,63 +337,55 @@ partial class Module1
     
     unsafe internal static int GetLineBufLength(miremex_line_buf* _n)
     {
-      return *(int*)((byte*)_n + 0);
+      return *(int*)_n;
     }
     
     unsafe internal static miremex_push_ifc *ResetPushIfcHandle(miremex_push_ifc* _n)
     {
-      *(long*)((byte*)_n + 0) = 0L;
+      *(long*)_n = 0L;
       return _n;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool HasPushIfcHandle(miremex_push_ifc* _n)
     {
-      return (*(long*)((byte*)_n + 0)) == 0L
-      ? false
-      : true;
+      return *(long*)_n != 0L;
     }
     
     unsafe internal static miremex_pull_ifc *ResetPullIfcHandle(miremex_pull_ifc* _n)
     {
-      *(long*)((byte*)_n + 0) = 0L;
+      *(long*)_n = 0L;
       return _n;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool HasPullIfcHandle(miremex_pull_ifc* _n)
     {
-      return (*(long*)((byte*)_n + 0)) == 0L
-      ? false
-      : true;
+      return *(long*)_n != 0L;
     }
     
     unsafe internal static miremex_multi_analysis *ResetMultiAnalysisHandle(miremex_multi_analysis* _n)
     {
-      *(long*)((byte*)_n + 0) = 0L;
+      *(long*)_n = 0L;
       return _n;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool HasMultiAnalysisHandle(miremex_multi_analysis* _n)
     {
-      return (*(long*)((byte*)_n + 0)) == 0L
-      ? false
-      : true;
+      return *(long*)_n != 0L;
     }
     
     unsafe internal static miremex_multi_synthesis *ResetMultiSynthesisHandle(miremex_multi_synthesis* _n)
     {
-      *(long*)((byte*)_n + 0) = 0L;
+      *(long*)_n = 0L;
       return _n;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool HasMultiSynthesisHandle(miremex_multi_synthesis* _n)
     {
-      return (*(long*)((byte*)_n + 0)) == 0L
-      ? false
-      : true;
+      return *(long*)_n != 0L;
     }
     
     unsafe internal static void CloseFamilySource(jp2_family_src* _n)
@@ -434,7 +408,7 @@ partial class Module1
     {
       // This returns the raw 64-bit value in the first slot of the locator, with no validity
       // check. Call LocatorIsValid first when that matters.
-      return (*(long*)((byte*)_n + 0));
+      return *(long*)_n;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
@@ -442,13 +416,13 @@ partial class Module1
     {
       // The signed and unsigned 32-bit integers share a bit pattern, so a value of 0xFFFFFFFF read
       // from the box appears here as -1.
-      return ReadBoxUnsignedDword(_n, (uint*)(void*)dword);
+      return ReadBoxUnsignedDword(_n, (uint*)dword);
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool ReadBoxWord(jp2_input_box* _n, short* word)
     {
-      return ReadBoxUnsignedWord(_n, (ushort*)(void*)word);
+      return ReadBoxUnsignedWord(_n, (ushort*)word);
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
@@ -461,82 +435,72 @@ partial class Module1
     unsafe internal static bool WriteBoxWord(jp2_output_box* _n, short word)
     {
       // A negative short keeps its 16-bit pattern, e.g. -1 is written as 0xFFFF.
-      return WriteBoxUnsignedWord(_n, (ushort)(int)word);
+      return WriteBoxUnsignedWord(_n, (ushort)word);
     }
     
     unsafe internal static jp2_dimensions *ResetDimensionsHandle(jp2_dimensions* _n)
     {
-      *(long*)((byte*)_n + 0) = 0L;
+      *(long*)_n = 0L;
       return _n;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool HasDimensionsHandle(jp2_dimensions* _n)
     {
-      return (*(long*)((byte*)_n + 0)) == 0L
-      ? false
-      : true;
+      return *(long*)_n != 0L;
     }
     
     unsafe internal static jp2_palette *ResetPaletteHandle(jp2_palette* _n)
     {
-      *(long*)((byte*)_n + 0) = 0L;
+      *(long*)_n = 0L;
       return _n;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool HasPaletteHandle(jp2_palette* _n)
     {
-      return (*(long*)((byte*)_n + 0)) == 0L
-      ? false
-      : true;
+      return *(long*)_n != 0L;
     }
     
     unsafe internal static jp2_channels *ResetChannelsHandle(jp2_channels* _n)
     {
-      *(long*)((byte*)_n + 0) = 0L;
+      *(long*)_n = 0L;
       return _n;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool HasChannelsHandle(jp2_channels* _n)
     {
-      return (*(long*)((byte*)_n + 0)) == 0L
-      ? false
-      : true;
+      return *(long*)_n != 0L;
     }
     
     unsafe internal static jp2_resolution *ResetResolutionBoxHandle(jp2_resolution* _n)
     {
-      *(long*)((byte*)_n + 0) = 0L;
+      *(long*)_n = 0L;
       return _n;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool HasResolutionBoxHandle(jp2_resolution* _n)
     {
-      return (*(long*)((byte*)_n + 0)) == 0L
-      ? false
-      : true;
+      return *(long*)_n != 0L;
     }
     
     unsafe internal static jp2_colour *ResetColourHandle(jp2_colour* _n)
     {
-      *(long*)((byte*)_n + 0) = 0L;
+      *(long*)_n = 0L;
       return _n;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool HasColourHandle(jp2_colour* _n)
     {
-      return (*(long*)((byte*)_n + 0)) == 0L
-      ? false
-      : true;
+      return *(long*)_n != 0L;
     }
     
     unsafe internal static jp2_colour_converter *ResetColourConverterHandle(jp2_colour_converter* _n)
     {
-      *(long*)((byte*)_n + 0) = 0L;
+      *(long*)_n = 0L;
       return _n;
     }
     
@@ -548,65 +512,55 @@ partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool HasColourConverterHandle(jp2_colour_converter* _n)
     {
-      return (*(long*)((byte*)_n + 0)) == 0L
-      ? false
-      : true;
+      return *(long*)_n != 0L;
     }
     
     unsafe internal static jp2_data_references *ResetDataRefsHandle(jp2_data_references* _n)
     {
-      *(long*)((byte*)_n + 0) = 0L;
+      *(long*)_n = 0L;
       return _n;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool HasDataRefsHandle(jp2_data_references* _n)
     {
-      return (*(long*)((byte*)_n + 0)) == 0L
-      ? false
-      : true;
+      return *(long*)_n != 0L;
     }
     
     unsafe internal static jpx_fragment_list *ResetFragmentListHandle(jpx_fragment_list* _n)
     {
-      *(long*)((byte*)_n + 0) = 0L;
+      *(long*)_n = 0L;
       return _n;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool HasFragmentListHandle(jpx_fragment_list* _n)
     {
-      return (*(long*)((byte*)_n + 0)) == 0L
-      ? false
-      : true;
+      return *(long*)_n != 0L;
     }
     
     unsafe internal static jpx_compatibility *ResetCompatibilityHandle(jpx_compatibility* _n)
     {
-      *(long*)((byte*)_n + 0) = 0L;
+      *(long*)_n = 0L;
       return _n;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool HasCompatibilityHandle(jpx_compatibility* _n)
     {
-      return (*(long*)((byte*)_n + 0)) == 0L
-      ? false
-      : true;
+      return *(long*)_n != 0L;
     }
     
     unsafe internal static jpx_composition *ResetCompositionHandle(jpx_composition* _n)
     {
-      *(long*)((byte*)_n + 0) = 0L;
+      *(long*)_n = 0L;
       return _n;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool HasCompositionHandle(jpx_composition* _n)
     {
-      return (*(long*)((byte*)_n + 0)) == 0L
-      ? false
-      : true;
+      return *(long*)_n != 0L;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
@@ -619,103 +573,91 @@ partial class Module1
     
     unsafe internal static jpx_codestream_source *ResetCodestreamSourceHandle(jpx_codestream_source* _n)
     {
-      *(long*)((byte*)_n + 0) = 0L;
+      *(long*)_n = 0L;
       return _n;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool HasCodestreamSourceHandle(jpx_codestream_source* _n)
     {
-      return (*(long*)((byte*)_n + 0)) == 0L
-      ? false
-      : true;
+      return *(long*)_n != 0L;
     }
     
     unsafe internal static jpx_codestream_target *ResetCodestreamTargetHandle(jpx_codestream_target* _n)
     {
-      *(long*)((byte*)_n + 0) = 0L;
+      *(long*)_n = 0L;
       return _n;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool HasCodestreamTargetHandle(jpx_codestream_target* _n)
     {
-      return (*(long*)((byte*)_n + 0)) == 0L
-      ? false
-      : true;
+      return *(long*)_n != 0L;
     }
     
     unsafe internal static jpx_layer_source *ResetLayerSourceHandle(jpx_layer_source* _n)
     {
-      *(long*)((byte*)_n + 0) = 0L;
+      *(long*)_n = 0L;
       return _n;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool HasLayerSourceHandle(jpx_layer_source* _n)
     {
-      return (*(long*)((byte*)_n + 0)) == 0L
-      ? false
-      : true;
+      return *(long*)_n != 0L;
     }
     
     unsafe internal static jpx_layer_target *ResetLayerTargetHandle(jpx_layer_target* _n)
     {
-      *(long*)((byte*)_n + 0) = 0L;
+      *(long*)_n = 0L;
       return _n;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool HasLayerTargetHandle(jpx_layer_target* _n)
     {
-      return (*(long*)((byte*)_n + 0)) == 0L
-      ? false
-      : true;
+      return *(long*)_n != 0L;
     }
     
     unsafe internal static jpx_metanode *ResetMetanodeHandle(jpx_metanode* _n)
     {
-      *(long*)((byte*)_n + 0) = 0L;
+      *(long*)_n = 0L;
       return _n;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool HasMetanodeHandle(jpx_metanode* _n)
     {
-      return (*(long*)((byte*)_n + 0)) == 0L
-      ? false
-      : true;
+      return *(long*)_n != 0L;
     }
     
     unsafe internal static jpx_meta_manager *ResetMetaManagerHandle(jpx_meta_manager* _n)
     {
-      *(long*)((byte*)_n + 0) = 0L;
+      *(long*)_n = 0L;
       return _n;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool HasMetaManagerHandle(jpx_meta_manager* _n)
     {
-      return (*(long*)((byte*)_n + 0)) == 0L
-      ? false
-      : true;
+      return *(long*)_n != 0L;
     }
     
     unsafe internal static int GetRangeFrom(miremex_sampled_range* _n)
     {
-      return *(int*)((byte*)_n + 0);
+      return *(int*)_n;
     }
     
     unsafe internal static void SetRangeFrom(miremex_sampled_range* _n, int from)
     {
-      *(int*)((byte*)_n + 0) = from;
+      *(int*)_n = from;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool RangeSetsEqual(miremex_range_set* _n, miremex_range_set* rhs, [MarshalAs(UnmanagedType.U1)] bool empty_set_defaults_to_zero)
     {
       // Equality is containment in both directions.
-      return (RangeSetContains(_n, rhs, empty_set_defaults_to_zero) && RangeSetContains(rhs, _n, empty_set_defaults_to_zero)) ? (bool)(true) : (bool)(false);
+      return RangeSetContains(_n, rhs, empty_set_defaults_to_zero) && RangeSetContains(rhs, _n, empty_set_defaults_to_zero);
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
@@ -728,7 +670,7 @@ partial class Module1
     {
       // The first 32-bit field is reinterpreted as unsigned, so bit 31 survives as a flag instead
       // of a sign.
-      return (uint)(*(int*)((byte*)_n + 0));
+      return (uint)*(int*)_n;
     }
     
     unsafe internal static void ResetWindowPrefs(miremex_window_prefs* _n)
@@ -795,30 +737,26 @@ partial class Module1
     
     unsafe internal static mj2_source *ResetMj2SourceHandle(mj2_source* _n)
     {
-      *(long*)((byte*)_n + 0) = 0L;
+      *(long*)_n = 0L;
       return _n;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool HasMj2SourceHandle(mj2_source* _n)
     {
-      return (*(long*)((byte*)_n + 0)) == 0L
-      ? false
-      : true;
+      return *(long*)_n != 0L;
     }
     
     unsafe internal static mj2_target *ResetMj2TargetHandle(mj2_target* _n)
     {
-      *(long*)((byte*)_n + 0) = 0L;
+      *(long*)_n = 0L;
       return _n;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
     unsafe internal static bool HasMj2TargetHandle(mj2_target* _n)
     {
-      return (*(long*)((byte*)_n + 0)) == 0L
-      ? false
-      : true;
+      return *(long*)_n != 0L;
     }
     
     unsafe internal static void ReleaseTiffDir(miremex_tiffdir* _n)
@@ -834,7 +772,7 @@ partial class Module1
     
     unsafe internal static miremex_serve *ResetServeHandle(miremex_serve* _n)
     {
-      *(long*)((byte*)_n + 0) = 0L;
+      *(long*)_n = 0L;
       return _n;
     }
     
@@ -845,7 +783,7 @@ partial class Module1
     
     unsafe internal static int GetChannelMappingCount(miremex_channel_mapping* _n)
     {
-      return *(int*)((byte*)_n + 0);
+      return *(int*)_n;
     }
     
     unsafe internal static void ResetStripeCompressor(miremex_stripe_compressor* _n)
@@ -875,7 +813,7 @@ partial class Module1
       {
         num = (num - 1) / den + 1;
       }
-      return (int)num;
+      return num;
     }
     
     /// <summary>
@@ -893,7 +831,7 @@ partial class Module1
       {
         num = (num / den);
       }
-      return (int)num;
+      return num;
     }
     
     /// <summary>
@@ -1132,7 +1070,7 @@ partial class Module1
     {
       // The slot holds a GCHandle stored as a 64-bit integer. Converting it back requires a handle
       // that was allocated and not yet freed. Otherwise the cast throws InvalidOperationException.
-      IntPtr target = new IntPtr((*(long*)((byte*)n + 0)));
+      IntPtr target = new IntPtr(*(long*)n);
       GCHandle handle = (GCHandle)target;
       // The cast throws InvalidCastException if the handle's target is not a
       // Ckdu_thread_safe_message. It yields null if the target was cleared.
@@ -1142,7 +1080,7 @@ partial class Module1
     [SecurityCritical, DebuggerStepThrough]
     unsafe internal static GcHandleSlot* SetManagedMessage(GcHandleSlot* _n, galsaza.Ckdu_thread_safe_message t)
     {
-      IntPtr target = new IntPtr((*(long*)((byte*)_n + 0)));
+      IntPtr target = new IntPtr(*(long*)_n);
       GCHandle handle = (GCHandle)target;
       // This replaces the referenced object in place, so the native slot keeps the same handle
       // value and needs no rewrite. The handle must already be allocated. This helper never

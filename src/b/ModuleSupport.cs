@@ -92,7 +92,7 @@ namespace b
                 nestedExceptionText = string.Empty;
 
             // Null parts are replaced by empty strings so formatting never prints null.
-            return string.Format(formatString, (object) GetType(), ((Message == null) ? string.Empty : Message),
+            return string.Format(formatString, GetType(), ((Message == null) ? string.Empty : Message),
             ((innerExceptionText == null) ? string.Empty : innerExceptionText), ((nestedExceptionText == null) ? string.Empty : nestedExceptionText));
         }
     }
