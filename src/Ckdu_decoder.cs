@@ -19,7 +19,7 @@ namespace galsaza
             // Objects owned natively are left for the native side to free; deleting them here
             // would free them twice.
             if ((!(this._natively_owned)) && (!(native_kref == null)))
-                Module1.delete((void*)native_kref);
+                Module1.delete(native_kref);
             GC.KeepAlive(this);
         }
     }

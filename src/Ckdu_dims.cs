@@ -89,9 +89,7 @@ public class Ckdu_dims : IDisposable
     {
       bool _res_intersects;
       // A null rhs throws NullReferenceException here, before any native call is made.
-      miremex_dims *_ref_rhs = rhs._kref;
-
-      _res_intersects = Module1.apw(_kref,_ref_rhs);
+      _res_intersects = Module1.apw(_kref,rhs._kref);
       GC.KeepAlive(this);
       return _res_intersects;
     }
@@ -106,9 +104,7 @@ public class Ckdu_dims : IDisposable
     {
       bool _res_equals;
       // A null rhs throws NullReferenceException here, before any native call is made.
-      miremex_dims *_ref_rhs = rhs._kref;
-
-      _res_equals = Module1.apy(_kref,_ref_rhs);
+      _res_equals = Module1.apy(_kref,rhs._kref);
       GC.KeepAlive(this);
       return _res_equals;
     }
@@ -483,9 +479,7 @@ public class Ckdu_metareq : IDisposable
     {
       bool _res_equals;
       // A null rhs throws NullReferenceException before the native comparison runs.
-      miremex_metareq *_ref_rhs = rhs._kref;
-
-      _res_equals = Module1.ayh(_kref,_ref_rhs);
+      _res_equals = Module1.ayh(_kref,rhs._kref);
       GC.KeepAlive(this);
       return _res_equals;
     }
@@ -1126,30 +1120,26 @@ public partial class Ckdu_params : IDisposable
     {
       // Unlike the other parameter arguments, a null output is not checked and throws
       // NullReferenceException here.
-      miremex_message *_ref_output; _ref_output = output._get_kref();
-      Module1.ccx(_kref,_ref_output,min_tile,max_tile,skip_derived);
+      Module1.ccx(_kref,output._get_kref(),min_tile,max_tile,skip_derived);
       GC.KeepAlive(this);
     }
 
   public unsafe void textualize_attributes(Ckdu_message output,int min_tile,int max_tile)
     {
-      miremex_message *_ref_output; _ref_output = output._get_kref();
-      Module1.ccx(_kref,_ref_output,min_tile,max_tile,true);
+      Module1.ccx(_kref,output._get_kref(),min_tile,max_tile,true);
       GC.KeepAlive(this);
     }
 
   public unsafe void textualize_attributes(Ckdu_message output)
     {
-      miremex_message *_ref_output; _ref_output = output._get_kref();
       // This native overload takes no tile range.
-      Module1.ccx(_kref,_ref_output,true);
+      Module1.ccx(_kref,output._get_kref(),true);
       GC.KeepAlive(this);
     }
 
   public unsafe void textualize_attributes(Ckdu_message output,[MarshalAs(UnmanagedType.U1)] bool skip_derived)
     {
-      miremex_message *_ref_output; _ref_output = output._get_kref();
-      Module1.ccx(_kref,_ref_output,skip_derived);
+      Module1.ccx(_kref,output._get_kref(),skip_derived);
       GC.KeepAlive(this);
     }
 
@@ -1163,15 +1153,13 @@ public partial class Ckdu_params : IDisposable
   public unsafe void describe_attributes(Ckdu_message output)
     {
       // A null output throws NullReferenceException here; comments are included by default.
-      miremex_message *_ref_output; _ref_output = output._get_kref();
-      Module1.ccy(_kref,_ref_output,true);
+      Module1.ccy(_kref,output._get_kref(),true);
       GC.KeepAlive(this);
     }
 
   public unsafe void describe_attributes(Ckdu_message output,[MarshalAs(UnmanagedType.U1)] bool include_comments)
     {
-      miremex_message *_ref_output; _ref_output = output._get_kref();
-      Module1.ccy(_kref,_ref_output,include_comments);
+      Module1.ccy(_kref,output._get_kref(),include_comments);
       GC.KeepAlive(this);
     }
 
@@ -1327,13 +1315,9 @@ public class Ckdu_pull_ifc : IDisposable
   public unsafe bool exists()
     {
       bool _res_exists;
-      int _fof_exists;
       // The interface counts as present when its first native word is not zero, and a new instance
       // starts with that word set to zero.
-      if (*((long *) _kref) == 0L) { _fof_exists = 0; }
-      else { _fof_exists = 1; };
-
-      _res_exists = (_fof_exists != 0);
+      _res_exists = (*((long *) _kref) != 0L);
       GC.KeepAlive(this);
       return _res_exists;
     }
@@ -1426,12 +1410,8 @@ public class Ckdu_push_ifc : IDisposable
   public unsafe bool exists()
     {
       bool _res_exists;
-      int _fof_exists;
       // Any value other than zero in the first word means the interface exists.
-      if (*((long *) _kref) == 0L) { _fof_exists = 0; }
-      else { _fof_exists = 1; };
-
-      _res_exists = (_fof_exists != 0);
+      _res_exists = (*((long *) _kref) != 0L);
       GC.KeepAlive(this);
       return _res_exists;
     }

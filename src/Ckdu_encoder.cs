@@ -18,7 +18,7 @@ namespace galsaza
             this._kref = null;
             // Only wrapper-owned objects are deleted; native-owned ones belong to the native side.
             if ((!(this._natively_owned)) && (!(native_kref == null)))
-                Module1.delete((void*)native_kref);
+                Module1.delete(native_kref);
             GC.KeepAlive(this);
         }
     }

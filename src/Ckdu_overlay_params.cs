@@ -7,8 +7,7 @@ namespace galsaza {
 /// </summary>
 public class Ckdu_overlay_params {
 	protected internal unsafe miremex_overlay_params *_get_kref() {
-		miremex_overlay_params *outer_ref = _kref;
-		return outer_ref;
+		return _kref;
 	}
 	/// <summary>
 	/// Starts null; only the constructor taking an existing pointer assigns it, and every accessor

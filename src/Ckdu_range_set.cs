@@ -28,7 +28,7 @@ namespace galsaza
 		  if (!_natively_owned && (temp_kref != null))
 			{
 			  Module1.bzc(temp_kref);
-			  Module1.delete((void *) temp_kref);
+			  Module1.delete(temp_kref);
 			}
 		  // Keeps this wrapper reachable until the native work above has finished.
 		  GC.KeepAlive(this);
@@ -74,8 +74,7 @@ namespace galsaza
 		bool result;
 		
 		  // rhs must not be null; its pointer is read directly.
-		  miremex_range_set *_t1 = rhs._kref;
-		  result = Module1.bze(_kref,_t1,false);
+		  result = Module1.bze(_kref,rhs._kref,false);
 		  GC.KeepAlive(this);
 		  return result;
 		}
@@ -85,8 +84,7 @@ namespace galsaza
 		{
 		bool result;
 		
-		  miremex_range_set *_t1 = rhs._kref;
-		  result = Module1.bze(_kref,_t1,empty_set_defaults_to_zero);
+		  result = Module1.bze(_kref,rhs._kref,empty_set_defaults_to_zero);
 		  GC.KeepAlive(this);
 		  return result;
 		}
@@ -98,15 +96,8 @@ namespace galsaza
 		
 		  // Equality is tested as containment in both directions, so each set must contain the
 		  // other.
-		  miremex_range_set *_t1 = rhs._kref; miremex_range_set *_t2 = _kref;
-		  if (Module1.bze(_t2,_t1,false) && Module1.bze(_t1,_t2,false))
-			{
-			  result = true;
-			}
-		  else
-			{
-			  result = false;
-			}
+		  miremex_range_set *rhs_kref = rhs._kref; miremex_range_set *kref = _kref;
+		  result = Module1.bze(kref,rhs_kref,false) && Module1.bze(rhs_kref,kref,false);
 		  GC.KeepAlive(this);
 		  return result;
 		}
@@ -116,15 +107,8 @@ namespace galsaza
 		{
 		bool result;
 		
-		  miremex_range_set *_t1 = rhs._kref; miremex_range_set *_t2 = _kref;
-		  if (Module1.bze(_t2,_t1,empty_set_defaults_to_zero) && Module1.bze(_t1,_t2,empty_set_defaults_to_zero))
-			{
-			  result = true;
-			}
-		  else
-			{
-			  result = false;
-			}
+		  miremex_range_set *rhs_kref = rhs._kref; miremex_range_set *kref = _kref;
+		  result = Module1.bze(kref,rhs_kref,empty_set_defaults_to_zero) && Module1.bze(rhs_kref,kref,empty_set_defaults_to_zero);
 		  GC.KeepAlive(this);
 		  return result;
 		}

@@ -187,8 +187,7 @@ namespace galsaza
 		bool result;
 		
 		  // dims must not be null; the native call writes its result into dims.
-		  miremex_dims *_t1 = dims._get_kref();
-		  result = Module1.blc(_kref,_t1);
+		  result = Module1.blc(_kref,dims._get_kref());
 		  GC.KeepAlive(this);
 		  return result;
 		}
@@ -199,11 +198,10 @@ namespace galsaza
 		/// </summary>
 		public unsafe Ckdu_compositor_buf get_composition_buffer(Ckdu_dims region)
 		{
-		miremex_compositor_buf *_t0;
+		miremex_compositor_buf *native_buf;
 		// region must not be null.
-		miremex_dims *_t1 = region._get_kref();
-		_t0 = Module1.bld(_kref,_t1);
-		  if (_t0 == null)
+		native_buf = Module1.bld(_kref,region._get_kref());
+		  if (native_buf == null)
 			{
 			  GC.KeepAlive(this);
 			  return null;
@@ -211,7 +209,7 @@ namespace galsaza
 		  else
 			{
 			  GC.KeepAlive(this);
-			  return new Ckdu_compositor_buf(_t0);
+			  return new Ckdu_compositor_buf(native_buf);
 			}
 		}
 
@@ -321,7 +319,7 @@ namespace galsaza
 			{
 			  // The slot outlives the native compositor, which hands its buffers to delete_buffer as it goes.
 			  RegionCompositorSlot slot = ((_aux_delegator__miremex_region_compositor *) temp_kref)->slot;
-			  Module1.delete((void *) temp_kref);
+			  Module1.delete(temp_kref);
 			  Module1.ReleaseRegionCompositorSlot(&slot);
 			}
 		  GC.KeepAlive(this);

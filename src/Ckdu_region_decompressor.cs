@@ -27,18 +27,18 @@ namespace galsaza
 		public unsafe Ckdu_region_decompressor()
 		{
 			_natively_owned = false;
-			miremex_region_decompressor* _t1 = (miremex_region_decompressor *) Module1.@new(248);
+			miremex_region_decompressor* mem = (miremex_region_decompressor *) Module1.@new(248);
 			
 		// The flag is set only after construction succeeds, so the finally block frees the raw
 		// memory only if construction threw.
-		bool _flag = false;
+		bool constructed = false;
 		try
 		  {
-			  if (_t1 != null)
+			  if (mem != null)
 				{
-				  miremex_region_decompressor* _t2 = Module1.bom(_t1);
-				  _flag = true;
-				  _kref = _t2;
+				  miremex_region_decompressor* kref = Module1.bom(mem);
+				  constructed = true;
+				  _kref = kref;
 				  GC.KeepAlive(this);
 				}
 			  else
@@ -46,15 +46,15 @@ namespace galsaza
 				  // If allocation returned null, the wrapper is left holding a null pointer and no
 				  // exception is raised here.
 				  _kref = null;
-				  _flag = true;
+				  constructed = true;
 				  GC.KeepAlive(this);
 				}
 		  }
 		finally
 		  {
-			  if (!_flag)
+			  if (!constructed)
 				{
-				  Module1.delete((void *) _t1);
+				  Module1.delete(mem);
 				}
 		  }
 		}
@@ -85,7 +85,7 @@ namespace galsaza
 		  _kref = null;
 		  if (!_natively_owned && (temp_kref != null))
 			{
-			  Module1.delete((void *) temp_kref);
+			  Module1.delete(temp_kref);
 			}
 		  GC.KeepAlive(this);
 		}

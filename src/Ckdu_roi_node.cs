@@ -45,7 +45,7 @@ namespace galsaza
 		  _kref = null;
 		  if (!_natively_owned && (temp_kref != null))
 			{
-			  Module1.delete((void *) temp_kref);
+			  Module1.delete(temp_kref);
 			}
 		  GC.KeepAlive(this);
 		}

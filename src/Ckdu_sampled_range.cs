@@ -22,7 +22,7 @@ namespace galsaza
 		{
 		miremex_sampled_range *temp_kref = _kref;
 		  _kref = null;
-		  if (!_natively_owned && (temp_kref != null)) { Module1.delete((void *) temp_kref); }
+		  if (!_natively_owned && (temp_kref != null)) { Module1.delete(temp_kref); }
 		  GC.KeepAlive(this);
 		}
 
@@ -38,32 +38,32 @@ namespace galsaza
 		public unsafe Ckdu_sampled_range()
 		{
 			_natively_owned = false;
-			miremex_sampled_range* _t1 = (miremex_sampled_range *) Module1.@new(32);
+			miremex_sampled_range* mem = (miremex_sampled_range *) Module1.@new(32);
 			
 		// The flag is set only after construction succeeds, so the finally block frees the raw
 		// memory only if construction threw.
-		bool _flag = false;
+		bool constructed = false;
 		try
 		  {
-			  if (_t1 != null)
+			  if (mem != null)
 				{
-				  miremex_sampled_range* _t2 = Module1.axl(_t1);
-				  _flag = true;
-				  _kref = _t2;
+				  miremex_sampled_range* kref = Module1.axl(mem);
+				  constructed = true;
+				  _kref = kref;
 				  GC.KeepAlive(this);
 				}
 			  else
 				{
 				  _kref = null;
-				  _flag = true;
+				  constructed = true;
 				  GC.KeepAlive(this);
 				}
 		  }
 		finally
 		  {
-			  if (!_flag)
+			  if (!constructed)
 				{
-				  Module1.delete((void *) _t1);
+				  Module1.delete(mem);
 				}
 		  }
 		}

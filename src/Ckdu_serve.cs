@@ -25,7 +25,7 @@ namespace galsaza
 			  // Teardown runs before the memory is released, so the native object can release what
 			  // it holds first.
 			  Module1.bst(temp_kref);
-			  Module1.delete((void *) temp_kref);
+			  Module1.delete(temp_kref);
 			}
 		  GC.KeepAlive(this);
 		}
@@ -42,31 +42,30 @@ namespace galsaza
 		public unsafe Ckdu_serve()
 		{
 			_natively_owned = false;
-			miremex_serve* _t1 = (miremex_serve *) Module1.@new(8);
+			miremex_serve* mem = (miremex_serve *) Module1.@new(8);
 			
-		bool _flag = false;
+		bool constructed = false;
 		try
 		  {
-			  if (_t1 != null)
+			  if (mem != null)
 				{
-				  *(((long *) _t1)) = 0L;
-				  miremex_serve* _t2 = _t1;
-				  _flag = true;
-				  _kref = _t2;
+				  *(((long *) mem)) = 0L;
+				  constructed = true;
+				  _kref = mem;
 				  GC.KeepAlive(this);
 				}
 			  else
 				{
 				  _kref = null;
-				  _flag = true;
+				  constructed = true;
 				  GC.KeepAlive(this);
 				}
 		  }
 		finally
 		  {
-			  if (!_flag)
+			  if (!constructed)
 				{
-				  Module1.delete((void *) _t1);
+				  Module1.delete(mem);
 				}
 		  }
 		}
@@ -117,9 +116,8 @@ namespace galsaza
 		/// </summary>
 		public unsafe void set_window(Ckdu_window window)
 		{
-		miremex_window *_t0 = window._get_kref();
 		
-		  Module1.bsu(_kref,_t0);
+		  Module1.bsu(_kref,window._get_kref());
 		  GC.KeepAlive(this);
 		}
 
@@ -128,8 +126,7 @@ namespace galsaza
 		{
 		bool result;
 		
-		  miremex_window *_t1 = window._get_kref();
-		  result = Module1.bsv(_kref,_t1);
+		  result = Module1.bsv(_kref,window._get_kref());
 		  GC.KeepAlive(this);
 		  return result;
 		}

@@ -77,8 +77,8 @@ namespace galsaza
 		public int find_roi(int stream_id)
 		        {
 		          // Forwards a null string to the two-argument overload.
-		          string _t1 = null;
-		          return find_roi(stream_id,_t1);
+		          string roi_name = null;
+		          return find_roi(stream_id,roi_name);
 		        }
 
 		protected virtual unsafe void Do_dispose([MarshalAs(UnmanagedType.U1)] bool in_dispose)
@@ -87,7 +87,7 @@ namespace galsaza
 		  _kref = null;
 		  if (!_natively_owned && (temp_kref != null))
 			{
-			  Module1.delete((void *) temp_kref);
+			  Module1.delete(temp_kref);
 			}
 		  GC.KeepAlive(this);
 		}

@@ -25,7 +25,7 @@ namespace galsaza
 			  // Finishing first lets the native compressor complete its work before the delete,
 			  // matching the plain finish() call.
 			  Module1.bly(temp_kref,0,null,null);
-			  Module1.delete((void *) temp_kref);
+			  Module1.delete(temp_kref);
 			}
 		  GC.KeepAlive(this);
 		}
@@ -40,32 +40,32 @@ namespace galsaza
 		{
 			_natively_owned = false;
 			// Allocates 136 bytes and constructs the compressor in them.
-			miremex_stripe_compressor* _t1 = (miremex_stripe_compressor *) Module1.@new(136);
+			miremex_stripe_compressor* mem = (miremex_stripe_compressor *) Module1.@new(136);
 			
 		// The flag is set only after construction succeeds, so the finally block frees the raw
 		// memory only if construction threw.
-		bool _flag = false;
+		bool constructed = false;
 		try
 		  {
-			  if (_t1 != null)
+			  if (mem != null)
 				{
-				  miremex_stripe_compressor* _t2 = Module1.blw(_t1);
-				  _flag = true;
-				  _kref = _t2;
+				  miremex_stripe_compressor* kref = Module1.blw(mem);
+				  constructed = true;
+				  _kref = kref;
 				  GC.KeepAlive(this);
 				}
 			  else
 				{
 				  _kref = null;
-				  _flag = true;
+				  constructed = true;
 				  GC.KeepAlive(this);
 				}
 		  }
 		finally
 		  {
-			  if (!_flag)
+			  if (!constructed)
 				{
-				  Module1.delete((void *) _t1);
+				  Module1.delete(mem);
 				}
 		  }
 		}

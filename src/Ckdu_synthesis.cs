@@ -18,7 +18,7 @@ namespace galsaza
             this._kref = null;
             // Natively owned objects are not freed here, to avoid freeing them twice.
             if ((!(this._natively_owned)) && (!(native_kref == null)))
-                Module1.delete((void*)native_kref);
+                Module1.delete(native_kref);
             GC.KeepAlive(this);
         }
     }

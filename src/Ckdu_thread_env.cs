@@ -21,7 +21,7 @@ namespace galsaza
         public unsafe Ckdu_thread_env get_current_thread_env()
         {
             // A null native result means the caller is not on a managed processing thread.
-            miremex_thread_env* native_env = (miremex_thread_env*)Module1.cdv(this._kref);
+            miremex_thread_env* native_env = Module1.cdv(this._kref);
             if (native_env == null)
             {
                 GC.KeepAlive(this);

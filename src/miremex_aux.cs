@@ -39,7 +39,7 @@ namespace galsaza
 				// The stripe decompressor is finished before its memory is deleted so native
 				// processing state is released first; the finish result is ignored here.
 				Module1.StripeDecompressorFinish(ptr);
-				Module1.delete((void*)ptr);
+				Module1.delete(ptr);
 			}
 			GC.KeepAlive(this);
 		}
@@ -77,7 +77,7 @@ namespace galsaza
 				// it is not leaked; on success ownership passes to _kref.
 				if (!constructed)
 				{
-					Module1.delete((void*)mem);
+					Module1.delete(mem);
 				}
 			}
 			this._kref = kref;
@@ -156,7 +156,7 @@ namespace galsaza
 			{
 				if (!constructed)
 				{
-					Module1.ThreadEntityFree((void*)mem);
+					Module1.ThreadEntityFree(mem);
 				}
 			}
 			this._kref = kref;
@@ -285,7 +285,7 @@ namespace galsaza
 			if (!this._natively_owned && ptr != null)
 			{
 				Module1.ThreadEntityDestroy(ptr);
-				Module1.ThreadEntityFree((void*)ptr);
+				Module1.ThreadEntityFree(ptr);
 			}
 			GC.KeepAlive(this);
 		}
@@ -453,7 +453,7 @@ namespace galsaza
 				// The directory is closed before deletion so its native buffers are released
 				// first.
 				Module1.TiffdirClose(ptr);
-				Module1.delete((void*)ptr);
+				Module1.delete(ptr);
 			}
 			GC.KeepAlive(this);
 		}
@@ -486,7 +486,7 @@ namespace galsaza
 			{
 				if (!constructed)
 				{
-					Module1.delete((void*)mem);
+					Module1.delete(mem);
 				}
 			}
 			this._kref = kref;
@@ -540,7 +540,7 @@ namespace galsaza
 				// The native destructor runs explicitly because the memory is released with a
 				// plain delete.
 				Module1.WindowDestruct(ptr);
-				Module1.delete((void*)ptr);
+				Module1.delete(ptr);
 			}
 			GC.KeepAlive(this);
 		}
@@ -573,7 +573,7 @@ namespace galsaza
 			{
 				if (!constructed)
 				{
-					Module1.delete((void*)mem);
+					Module1.delete(mem);
 				}
 			}
 			this._kref = kref;
@@ -619,8 +619,7 @@ namespace galsaza
 			bool result;
 			// rhs is dereferenced without a null check, so a null argument throws before the
 			// native call.
-			miremex_window* kref = rhs._kref;
-			result = Module1.WindowMetareqContains(this._kref, kref);
+			result = Module1.WindowMetareqContains(this._kref, rhs._kref);
 			GC.KeepAlive(this);
 			return result;
 		}
@@ -629,8 +628,7 @@ namespace galsaza
 		public unsafe bool equals(Ckdu_window rhs)
 		{
 			bool result;
-			miremex_window* kref = rhs._kref;
-			result = Module1.WindowEquals(this._kref, kref);
+			result = Module1.WindowEquals(this._kref, rhs._kref);
 			GC.KeepAlive(this);
 			return result;
 		}
@@ -639,8 +637,7 @@ namespace galsaza
 		public unsafe bool contains(Ckdu_window rhs)
 		{
 			bool result;
-			miremex_window* kref = rhs._kref;
-			result = Module1.WindowContains(this._kref, kref);
+			result = Module1.WindowContains(this._kref, rhs._kref);
 			GC.KeepAlive(this);
 			return result;
 		}
@@ -784,7 +781,7 @@ namespace galsaza
 				// Prefs are reset through init before deletion; this type has no separate
 				// destructor call.
 				Module1.WindowPrefsInit(ptr);
-				Module1.delete((void*)ptr);
+				Module1.delete(ptr);
 			}
 			GC.KeepAlive(this);
 		}
@@ -871,7 +868,7 @@ namespace galsaza
 			this._kref = null;
 			if (!this._natively_owned && ptr != null)
 			{
-				Module1.delete((void*)ptr);
+				Module1.delete(ptr);
 			}
 			GC.KeepAlive(this);
 		}
@@ -906,20 +903,12 @@ namespace galsaza
 		[return: MarshalAs(UnmanagedType.U1)]
 		public unsafe bool exists()
 		{
-			int num;
 			// The first eight bytes of the native object hold a pointer; zero means nothing is
 			// open. The parameterless constructor writes that zero, so a freshly built source
 			// reports false here.
-			if (*(long*)this._kref == 0L)
-			{
-				num = 0;
-			}
-			else
-			{
-				num = 1;
-			}
+			bool result = *(long*)this._kref != 0L;
 			GC.KeepAlive(this);
-			return (byte)num != 0;
+			return result;
 		}
 		
 		public unsafe int open(Cjp2_family_src src)
@@ -1013,7 +1002,7 @@ namespace galsaza
 			if (!this._natively_owned && ptr != null)
 			{
 				Module1.Mj2SourceClose(ptr);
-				Module1.delete((void*)ptr);
+				Module1.delete(ptr);
 			}
 			GC.KeepAlive(this);
 		}
@@ -1048,7 +1037,7 @@ namespace galsaza
 			{
 				if (!constructed)
 				{
-					Module1.delete((void*)mem);
+					Module1.delete(mem);
 				}
 			}
 			this._kref = kref;
@@ -1358,7 +1347,7 @@ namespace galsaza
 			this._kref = null;
 			if (!this._natively_owned && ptr != null)
 			{
-				Module1.delete((void*)ptr);
+				Module1.delete(ptr);
 			}
 			GC.KeepAlive(this);
 		}

@@ -205,9 +205,9 @@ namespace galsaza
 		public unsafe bool exists()
 		{
 			// Reads the first 8 bytes behind the pointer, so _kref must not be null here.
-			int result = ((*(long*)_kref == 0) ? 0 : 1);
+			bool result = *(long*)_kref != 0;
 			GC.KeepAlive(this);
-			return (byte)result != 0;
+			return result;
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
