@@ -71,7 +71,7 @@ partial class Module1
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
-    unsafe internal static bool ReleaseMutex2(miremex_mutex* _n)
+    unsafe internal static bool UnlockMutex(miremex_mutex* _n)
     {
       ulong handle = (ulong)*(long*)_n;
       // Releasing fails, and this returns false, when the slot is zero or ReleaseMutex does not
@@ -91,12 +91,12 @@ partial class Module1
       
     }
     
-    unsafe internal static void SetMessageEndFlag(miremex_message* _n, [MarshalAs(UnmanagedType.U1)] bool end_of_message)
+    unsafe internal static void FlushMessage(miremex_message* _n, [MarshalAs(UnmanagedType.U1)] bool end_of_message)
     {
       
     }
     
-    unsafe internal static void FlushMessage(miremex_message* _n)
+    unsafe internal static void StartMessage(miremex_message* _n)
     {
       
     }
@@ -182,7 +182,7 @@ partial class Module1
       return true;
     }
     
-    unsafe internal static int SourceGetNumTiles(miremex_compressed_source* _n)
+    unsafe internal static int SourceGetCapabilities(miremex_compressed_source* _n)
     {
       return 1;
     }
@@ -204,13 +204,13 @@ partial class Module1
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
-    unsafe internal static bool SourceIsTileReady(miremex_compressed_source* _n, int tnum, int num_tiles)
+    unsafe internal static bool SourceSetTileheaderScope(miremex_compressed_source* _n, int tnum, int num_tiles)
     {
       return false;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
-    unsafe internal static bool SourceMatchesId(miremex_compressed_source* _n, long unique_id)
+    unsafe internal static bool SourceSetPrecinctScope(miremex_compressed_source* _n, long unique_id)
     {
       return false;
     }
@@ -222,18 +222,18 @@ partial class Module1
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
-    unsafe internal static bool TargetRewind(miremex_compressed_target* _n, long backtrack)
+    unsafe internal static bool TargetStartRewrite(miremex_compressed_target* _n, long backtrack)
     {
       return false;
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
-    unsafe internal static bool TargetIsSeekable(miremex_compressed_target* _n)
+    unsafe internal static bool TargetEndRewrite(miremex_compressed_target* _n)
     {
       return false;
     }
     
-    unsafe internal static void TargetPrefetch(miremex_compressed_target* _n, long num_bytes)
+    unsafe internal static void TargetSetTargetSize(miremex_compressed_target* _n, long num_bytes)
     {
       
     }
@@ -868,12 +868,12 @@ partial class Module1
       }
       return (int)num;
     }
-    unsafe internal static void ResetCacheDelegator(_aux_delegator__miremex_cache* _n)
+    unsafe internal static void CacheDelegatorAcquireLock(_aux_delegator__miremex_cache* _n)
     {
       GetCache(&_n->slot).acquire_lock();
     }
     
-    unsafe internal static void FlushCacheDelegator(_aux_delegator__miremex_cache* _n)
+    unsafe internal static void CacheDelegatorReleaseLock(_aux_delegator__miremex_cache* _n)
     {
       GetCache(&_n->slot).release_lock();
     }
@@ -883,7 +883,7 @@ partial class Module1
       
     }
     
-    unsafe internal static int GetNonnativeSourceState(_aux_delegator__miremex_compressed_source_nonnative* _n)
+    unsafe internal static int NonnativeSourceGetCapabilities(_aux_delegator__miremex_compressed_source_nonnative* _n)
     {
       return GetCompressedSource(&_n->slot).get_capabilities();
     }
@@ -900,13 +900,13 @@ partial class Module1
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
-    unsafe internal static bool NonnativeSourceHasTile(_aux_delegator__miremex_compressed_source_nonnative* _n, int tnum, int num_tiles)
+    unsafe internal static bool NonnativeSourceSetTileheaderScope(_aux_delegator__miremex_compressed_source_nonnative* _n, int tnum, int num_tiles)
     {
       return GetCompressedSource(&_n->slot).set_tileheader_scope(tnum, num_tiles);
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
-    unsafe internal static bool NonnativeSourceMatchesId(_aux_delegator__miremex_compressed_source_nonnative* _n, long unique_id)
+    unsafe internal static bool NonnativeSourceSetPrecinctScope(_aux_delegator__miremex_compressed_source_nonnative* _n, long unique_id)
     {
       return GetCompressedSource(&_n->slot).set_precinct_scope(unique_id);
     }
@@ -917,18 +917,18 @@ partial class Module1
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
-    unsafe internal static bool NonnativeTargetRewind(_aux_delegator__miremex_compressed_target_nonnative* _n, long backtrack)
+    unsafe internal static bool NonnativeTargetStartRewrite(_aux_delegator__miremex_compressed_target_nonnative* _n, long backtrack)
     {
       return GetCompressedTarget(&_n->slot).start_rewrite(backtrack);
     }
     
     [return: MarshalAs(UnmanagedType.U1)]
-    unsafe internal static bool NonnativeTargetIsSeekable(_aux_delegator__miremex_compressed_target_nonnative* _n)
+    unsafe internal static bool NonnativeTargetEndRewrite(_aux_delegator__miremex_compressed_target_nonnative* _n)
     {
       return GetCompressedTarget(&_n->slot).end_rewrite();
     }
     
-    unsafe internal static void NonnativeTargetPrefetch(_aux_delegator__miremex_compressed_target_nonnative* _n, long num_bytes)
+    unsafe internal static void NonnativeTargetSetTargetSize(_aux_delegator__miremex_compressed_target_nonnative* _n, long num_bytes)
     {
       GetCompressedTarget(&_n->slot).set_target_size(num_bytes);
     }
@@ -943,12 +943,12 @@ partial class Module1
       GetMessage(&_n->slot).put_text(new string(@string));
     }
     
-    unsafe internal static void MessageDelegatorSetEnd(_aux_delegator__miremex_message* _n, [MarshalAs(UnmanagedType.U1)] bool end_of_message)
+    unsafe internal static void MessageDelegatorFlush(_aux_delegator__miremex_message* _n, [MarshalAs(UnmanagedType.U1)] bool end_of_message)
     {
       GetMessage(&_n->slot).flush(end_of_message);
     }
     
-    unsafe internal static void MessageDelegatorFlush(_aux_delegator__miremex_message* _n)
+    unsafe internal static void MessageDelegatorStartMessage(_aux_delegator__miremex_message* _n)
     {
       GetMessage(&_n->slot).start_message();
     }
@@ -975,12 +975,12 @@ partial class Module1
     {
       GetRegionCompositor(&_n->slot).delete_buffer(NativeHeap.Find<galsaza.Ckdu_compositor_buf>(buf) ?? new galsaza.Ckdu_compositor_buf(buf));
     }
-    unsafe internal static void ThreadSafeMessageSetEnd(_aux_delegator__miremex_thread_safe_message* _n, [MarshalAs(UnmanagedType.U1)] bool end_of_message)
+    unsafe internal static void ThreadSafeMessageFlush(_aux_delegator__miremex_thread_safe_message* _n, [MarshalAs(UnmanagedType.U1)] bool end_of_message)
     {
       
     }
     
-    unsafe internal static void ThreadSafeMessageFlush(_aux_delegator__miremex_thread_safe_message* _n)
+    unsafe internal static void ThreadSafeMessageStartMessage(_aux_delegator__miremex_thread_safe_message* _n)
     {
       
     }

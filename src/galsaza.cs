@@ -1335,7 +1335,7 @@ namespace galsaza {
         }
 
         public virtual unsafe int get_capabilities() {
-            int result = Module1.SourceGetNumTiles(KRef);
+            int result = Module1.SourceGetCapabilities(KRef);
             GC.KeepAlive(this);
             return result;
         }
@@ -1355,14 +1355,14 @@ namespace galsaza {
 
         [return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual unsafe bool set_tileheader_scope(int tnum, int num_tiles) {
-            bool result = Module1.SourceIsTileReady(KRef, tnum, num_tiles);
+            bool result = Module1.SourceSetTileheaderScope(KRef, tnum, num_tiles);
             GC.KeepAlive(this);
             return result;
         }
 
         [return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual unsafe bool set_precinct_scope(long unique_id) {
-            bool result = Module1.SourceMatchesId(KRef, unique_id);
+            bool result = Module1.SourceSetPrecinctScope(KRef, unique_id);
             GC.KeepAlive(this);
             return result;
         }
@@ -1422,20 +1422,20 @@ namespace galsaza {
 
         [return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual unsafe bool start_rewrite(long backtrack) {
-            bool result = Module1.TargetRewind(KRef, backtrack);
+            bool result = Module1.TargetStartRewrite(KRef, backtrack);
             GC.KeepAlive(this);
             return result;
         }
 
         [return: global::System.Runtime.InteropServices.MarshalAsAttribute(global::System.Runtime.InteropServices.UnmanagedType.U1)]
         public virtual unsafe bool end_rewrite() {
-            bool result = Module1.TargetIsSeekable(KRef);
+            bool result = Module1.TargetEndRewrite(KRef);
             GC.KeepAlive(this);
             return result;
         }
 
         public virtual unsafe void set_target_size(long num_bytes) {
-            Module1.TargetPrefetch(KRef, num_bytes);
+            Module1.TargetSetTargetSize(KRef, num_bytes);
             GC.KeepAlive(this);
         }
 

@@ -56,9 +56,9 @@ internal unsafe class CacheState : IDisposable
     internal void Locked(Action change)
     {
         if (delegator != null)
-            Module1.ResetCacheDelegator(delegator);
+            Module1.CacheDelegatorAcquireLock(delegator);
         try { change(); }
-        finally { if (delegator != null) Module1.FlushCacheDelegator(delegator); }
+        finally { if (delegator != null) Module1.CacheDelegatorReleaseLock(delegator); }
     }
 
     public virtual void Dispose()

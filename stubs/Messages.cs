@@ -63,7 +63,7 @@ internal static unsafe class NativeMessages
 
     internal static void Flush(miremex_message* m, bool end_of_message)
     {
-        Module1.MessageDelegatorSetEnd((_aux_delegator__miremex_message*)m, end_of_message);
+        Module1.MessageDelegatorFlush((_aux_delegator__miremex_message*)m, end_of_message);
     }
 }
 
