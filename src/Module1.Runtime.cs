@@ -29,7 +29,7 @@ internal partial class Module1
 	[FixedAddressValueType]
 	internal static unsafe void* exitHandlerHandle;
 	[FixedAddressValueType]
-	internal static int slotScopeDepth;
+	internal static int lockReferenceCount;
 	[FixedAddressValueType]
 	internal static ulong __exit_list_size_app_domain;
 	[FixedAddressValueType]
@@ -581,7 +581,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static ValueType GetAltValue()
+	internal unsafe static ValueType GetLockHandle()
 	{
 		// A null handle returns null, meaning no value has been stored.
 		if (exitHandlerHandle != null)
@@ -594,7 +594,7 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static void SetAltValue(object value)
+	internal unsafe static void SetLockObject(object value)
 	{
 		exitHandlerHandle = null;
 		bjz(value);
@@ -603,32 +603,32 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	[SecurityCritical]
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool HasAltValue()
+	internal static bool HasLockObject()
 	{
 		return bka() != null;
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal static void EnterSlotScope()
+	internal static void AddLockReference()
 	{
-		// The first entry creates the value and restarts the depth at zero; nested entries only
-		// increase the depth.
-		if (!HasAltValue())
+		// The first reference creates the lock object and restarts the count at zero; later
+		// references only increase the count.
+		if (!HasLockObject())
 		{
-			SetAltValue(new object());
-			slotScopeDepth = 0;
+			SetLockObject(new object());
+			lockReferenceCount = 0;
 		}
-		slotScopeDepth++;
+		lockReferenceCount++;
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal static void ExitSlotScope()
+	internal static void ReleaseLockReference()
 	{
-		// Enter and Exit must be paired; the cleanup runs when the depth returns to zero.
-		slotScopeDepth--;
-		if (slotScopeDepth == 0)
+		// Add and Release must be paired; the cleanup runs when the count returns to zero.
+		lockReferenceCount--;
+		if (lockReferenceCount == 0)
 		{
 			bkb();
 		}
@@ -656,7 +656,7 @@ internal partial class Module1
 		bool result = false;
 		// Locks only when the value exists, and reports whether it did so callers know whether to
 		// exit.
-		if (HasAltValue())
+		if (HasLockObject())
 		{
 			EnterLock();
 			result = true;
@@ -670,7 +670,7 @@ internal partial class Module1
 	internal static bool TryExitLock()
 	{
 		bool result = false;
-		if (HasAltValue())
+		if (HasLockObject())
 		{
 			ExitLock();
 			result = true;
@@ -683,15 +683,15 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal static bool AcquireScope()
 	{
-		EnterSlotScope();
-		return HasAltValue();
+		AddLockReference();
+		return HasLockObject();
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
 	internal static void ReleaseScope()
 	{
-		ExitSlotScope();
+		ReleaseLockReference();
 	}
 
 	[SecurityCritical]
