@@ -22,7 +22,7 @@ namespace galsaza
             miremex_client_translator* native_translator;
             // Null removes any installed translator.
             if (translator == null)
-                native_translator = (miremex_client_translator*)0;
+                native_translator = null;
             else
                 native_translator = translator._get_kref();
             Module1.cau((miremex_client*)this.KRef, native_translator);
@@ -41,25 +41,25 @@ namespace galsaza
         }
         public unsafe int connect(string server, string proxy, string request, string channel_transport, string cache_dir, int mode, string persistent_cache_source)
         {
-            IntPtr _t0 = Marshal.StringToHGlobalAnsi(server);
-            IntPtr _t1 = Marshal.StringToHGlobalAnsi(proxy);
-            IntPtr _t2 = Marshal.StringToHGlobalAnsi(request);
-            IntPtr _t3 = Marshal.StringToHGlobalAnsi(channel_transport);
-            IntPtr _t4 = Marshal.StringToHGlobalAnsi(cache_dir);
-            IntPtr _t5 = Marshal.StringToHGlobalAnsi(persistent_cache_source);
+            IntPtr native_server = Marshal.StringToHGlobalAnsi(server);
+            IntPtr native_proxy = Marshal.StringToHGlobalAnsi(proxy);
+            IntPtr native_request = Marshal.StringToHGlobalAnsi(request);
+            IntPtr native_channel_transport = Marshal.StringToHGlobalAnsi(channel_transport);
+            IntPtr native_cache_dir = Marshal.StringToHGlobalAnsi(cache_dir);
+            IntPtr native_persistent_cache_source = Marshal.StringToHGlobalAnsi(persistent_cache_source);
             int queue_id;
             try
             {
-                queue_id = Module1.ClientConnect((miremex_client*)this.KRef, (sbyte*)_t0, (sbyte*)_t1, (sbyte*)_t2, (sbyte*)_t3, (sbyte*)_t4, mode, (sbyte*)_t5);
+                queue_id = Module1.ClientConnect((miremex_client*)this.KRef, (sbyte*)native_server, (sbyte*)native_proxy, (sbyte*)native_request, (sbyte*)native_channel_transport, (sbyte*)native_cache_dir, mode, (sbyte*)native_persistent_cache_source);
             }
             finally
             {
-                Marshal.FreeHGlobal(_t0);
-                Marshal.FreeHGlobal(_t1);
-                Marshal.FreeHGlobal(_t2);
-                Marshal.FreeHGlobal(_t3);
-                Marshal.FreeHGlobal(_t4);
-                Marshal.FreeHGlobal(_t5);
+                Marshal.FreeHGlobal(native_server);
+                Marshal.FreeHGlobal(native_proxy);
+                Marshal.FreeHGlobal(native_request);
+                Marshal.FreeHGlobal(native_channel_transport);
+                Marshal.FreeHGlobal(native_cache_dir);
+                Marshal.FreeHGlobal(native_persistent_cache_source);
             }
             GC.KeepAlive(this);
             return queue_id;
@@ -87,19 +87,19 @@ namespace galsaza
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool check_compatible_connection(string server, string request, int mode, string persistent_cache_source)
         {
-            IntPtr _t0 = Marshal.StringToHGlobalAnsi(server);
-            IntPtr _t1 = Marshal.StringToHGlobalAnsi(request);
-            IntPtr _t2 = Marshal.StringToHGlobalAnsi(persistent_cache_source);
+            IntPtr native_server = Marshal.StringToHGlobalAnsi(server);
+            IntPtr native_request = Marshal.StringToHGlobalAnsi(request);
+            IntPtr native_persistent_cache_source = Marshal.StringToHGlobalAnsi(persistent_cache_source);
             bool ret;
             try
             {
-                ret = Module1.ClientCheckCompatibleConnection((miremex_client*)this.KRef, (sbyte*)_t0, (sbyte*)_t1, mode, (sbyte*)_t2);
+                ret = Module1.ClientCheckCompatibleConnection((miremex_client*)this.KRef, (sbyte*)native_server, (sbyte*)native_request, mode, (sbyte*)native_persistent_cache_source);
             }
             finally
             {
-                Marshal.FreeHGlobal(_t0);
-                Marshal.FreeHGlobal(_t1);
-                Marshal.FreeHGlobal(_t2);
+                Marshal.FreeHGlobal(native_server);
+                Marshal.FreeHGlobal(native_request);
+                Marshal.FreeHGlobal(native_persistent_cache_source);
             }
             GC.KeepAlive(this);
             return ret;

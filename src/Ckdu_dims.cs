@@ -163,11 +163,11 @@ public class Ckdu_dims : IDisposable
 
   // The following function releases the native C++ object.
   [HandleProcessCorruptedStateExceptions]
-  protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+  protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
   {
     // Both branches reach Do_dispose, and only the flag differs, so owned native memory is freed
     // on either path.
-    if (A_0)
+    if (disposing)
     {
       Do_dispose(true);
       return;
@@ -321,9 +321,9 @@ public class Ckdu_line_buf : IDisposable
 
   // The following function releases the native C++ object.
   [HandleProcessCorruptedStateExceptions]
-  protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+  protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
   {
-    if (A_0)
+    if (disposing)
     {
       Do_dispose(true);
       return;
@@ -421,9 +421,9 @@ public partial class Ckdu_message : IDisposable
 
   // The following function releases the native C++ object.
   [HandleProcessCorruptedStateExceptions]
-  protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+  protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
   {
-    if (A_0)
+    if (disposing)
     {
       Do_dispose(true);
       return;
@@ -518,9 +518,9 @@ public class Ckdu_metareq : IDisposable
 
   // The following function releases the native C++ object.
   [HandleProcessCorruptedStateExceptions]
-  protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+  protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
   {
-    if (A_0)
+    if (disposing)
     {
       Do_dispose(true);
       return;
@@ -618,9 +618,9 @@ public partial class Ckdu_output : IDisposable
 
   // The following function releases the native C++ object.
   [HandleProcessCorruptedStateExceptions]
-  protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+  protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
   {
-    if (A_0)
+    if (disposing)
     {
       Do_dispose(true);
       return;
@@ -1080,7 +1080,7 @@ public partial class Ckdu_params : IDisposable
 
       // A null pointer is always passed as the third native argument, so it cannot be supplied
       // through this wrapper.
-      _res_check_typical_tile = Module1.ccq(_kref,tile_idx,new IntPtr(0));
+      _res_check_typical_tile = Module1.ccq(_kref,tile_idx,IntPtr.Zero);
       GC.KeepAlive(this);
       return _res_check_typical_tile;
     }
@@ -1219,9 +1219,9 @@ public partial class Ckdu_params : IDisposable
 
   // The following function releases the native C++ object.
   [HandleProcessCorruptedStateExceptions]
-  protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+  protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
   {
-    if (A_0)
+    if (disposing)
     {
       Do_dispose(true);
       return;
@@ -1324,9 +1324,9 @@ public class Ckdu_pull_ifc : IDisposable
 
   // The following function releases the native C++ object.
   [HandleProcessCorruptedStateExceptions]
-  protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+  protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
   {
-    if (A_0)
+    if (disposing)
     {
       Do_dispose(true);
       return;
@@ -1418,9 +1418,9 @@ public class Ckdu_push_ifc : IDisposable
 
   // The following function releases the native C++ object.
   [HandleProcessCorruptedStateExceptions]
-  protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+  protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
   {
-    if (A_0)
+    if (disposing)
     {
       Do_dispose(true);
       return;

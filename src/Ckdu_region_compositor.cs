@@ -27,9 +27,9 @@ namespace galsaza
 		public unsafe Ckdu_region_compositor()
 		{
 			_natively_owned = false;
-			_aux_delegator__miremex_region_compositor* _t1 = (_aux_delegator__miremex_region_compositor *) Module1.@new((ulong) sizeof(_aux_delegator__miremex_region_compositor));
-			Module1.SetRegionCompositor(Module1.AllocRegionCompositorSlot(&_t1->slot), this);
-			_kref = &_t1->native;
+			_aux_delegator__miremex_region_compositor* delegator = (_aux_delegator__miremex_region_compositor *) Module1.@new((ulong) sizeof(_aux_delegator__miremex_region_compositor));
+			Module1.SetRegionCompositor(Module1.AllocRegionCompositorSlot(&delegator->slot), this);
+			_kref = &delegator->native;
 			GC.KeepAlive(this);
 		}
 
@@ -55,49 +55,49 @@ namespace galsaza
 		public unsafe void create(Cmj2_source source)
 		{
 		// A null source is passed to the native call as a null pointer rather than rejected.
-		mj2_source *_t0 = ((source == null) ? null : source._get_kref());
+		mj2_source *native_source = ((source == null) ? null : source._get_kref());
 		
-		  Module1.bkq(_kref,_t0,256000);
+		  Module1.bkq(_kref,native_source,256000);
 		  GC.KeepAlive(this);
 		}
 
 		public unsafe void create(Cmj2_source source, int persistent_cache_threshold)
 		{
-		mj2_source *_t0 = ((source == null) ? null : source._get_kref());
+		mj2_source *native_source = ((source == null) ? null : source._get_kref());
 		
-		  Module1.bkq(_kref,_t0,persistent_cache_threshold);
+		  Module1.bkq(_kref,native_source,persistent_cache_threshold);
 		  GC.KeepAlive(this);
 		}
 
 		public unsafe void create(Cjpx_source source)
 		{
-		jpx_source *_t0 = ((source == null) ? null : source._get_kref());
+		jpx_source *native_source = ((source == null) ? null : source._get_kref());
 		
-		  Module1.bkq(_kref,_t0,256000);
+		  Module1.bkq(_kref,native_source,256000);
 		  GC.KeepAlive(this);
 		}
 
 		public unsafe void create(Cjpx_source source, int persistent_cache_threshold)
 		{
-		jpx_source *_t0 = ((source == null) ? null : source._get_kref());
+		jpx_source *native_source = ((source == null) ? null : source._get_kref());
 		
-		  Module1.bkq(_kref,_t0,persistent_cache_threshold);
+		  Module1.bkq(_kref,native_source,persistent_cache_threshold);
 		  GC.KeepAlive(this);
 		}
 
 		public unsafe void create(Ckdu_compressed_source source)
 		{
-		miremex_compressed_source *_t0 = ((source == null) ? null : source._get_kref());
+		miremex_compressed_source *native_source = ((source == null) ? null : source._get_kref());
 		
-		  Module1.bkq(_kref,_t0,256000);
+		  Module1.bkq(_kref,native_source,256000);
 		  GC.KeepAlive(this);
 		}
 
 		public unsafe void create(Ckdu_compressed_source source, int persistent_cache_threshold)
 		{
-		miremex_compressed_source *_t0 = ((source == null) ? null : source._get_kref());
+		miremex_compressed_source *native_source = ((source == null) ? null : source._get_kref());
 		
-		  Module1.bkq(_kref,_t0,persistent_cache_threshold);
+		  Module1.bkq(_kref,native_source,persistent_cache_threshold);
 		  GC.KeepAlive(this);
 		}
 
@@ -159,9 +159,9 @@ namespace galsaza
 
 		public unsafe void set_frame(Cjpx_frame_expander expander)
 		{
-		jpx_frame_expander *_t0 = ((expander == null) ? null : expander._get_kref());
+		jpx_frame_expander *native_expander = ((expander == null) ? null : expander._get_kref());
 		
-		  Module1.bkx(_kref,_t0);
+		  Module1.bkx(_kref,native_expander);
 		  GC.KeepAlive(this);
 		}
 

@@ -86,17 +86,17 @@ namespace galsaza
 		/// </summary>
 		public unsafe void initialize(Ckdu_serve_target target, int max_chunk_size, int chunk_prefix_bytes)
 		{
-		miremex_serve_target *_t0 = ((target == null) ? null : target._get_kref());
+		miremex_serve_target *native_target = ((target == null) ? null : target._get_kref());
 		
-		  Module1.bss(_kref,_t0,max_chunk_size,chunk_prefix_bytes,false);
+		  Module1.bss(_kref,native_target,max_chunk_size,chunk_prefix_bytes,false);
 		  GC.KeepAlive(this);
 		}
 
 		public unsafe void initialize(Ckdu_serve_target target, int max_chunk_size, int chunk_prefix_bytes, [MarshalAs(UnmanagedType.U1)] bool ignore_relevance_info)
 		{
-		miremex_serve_target *_t0 = ((target == null) ? null : target._get_kref());
+		miremex_serve_target *native_target = ((target == null) ? null : target._get_kref());
 		
-		  Module1.bss(_kref,_t0,max_chunk_size,chunk_prefix_bytes,ignore_relevance_info);
+		  Module1.bss(_kref,native_target,max_chunk_size,chunk_prefix_bytes,ignore_relevance_info);
 		  GC.KeepAlive(this);
 		}
 

@@ -60,15 +60,15 @@ namespace galsaza
 
 		public unsafe int find_roi(int stream_id, string roi_name)
 		{
-		IntPtr _t0 = Marshal.StringToHGlobalAnsi(roi_name);
+		IntPtr native_roi_name = Marshal.StringToHGlobalAnsi(roi_name);
 		int result;
 		try
 		  {
-			  result = Module1.ServeTargetFindRoi(_kref,stream_id,(sbyte *) _t0);
+			  result = Module1.ServeTargetFindRoi(_kref,stream_id,(sbyte *) native_roi_name);
 		  }
 		finally
 		  {
-			  Marshal.FreeHGlobal(_t0);
+			  Marshal.FreeHGlobal(native_roi_name);
 		  }
 		  GC.KeepAlive(this);
 		  return result;

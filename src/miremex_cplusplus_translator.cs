@@ -154,32 +154,32 @@ namespace galsaza
 			_natively_owned = false;
 			// Allocates 8 bytes and zeroes them; exists() reports false until the first 8 bytes
 			// become non-zero.
-			jp2_colour_converter* ptr = (jp2_colour_converter*)Module1.@new(8ul);
-			bool flag = false;
-			jp2_colour_converter* ptr2;
+			jp2_colour_converter* mem = (jp2_colour_converter*)Module1.@new(8ul);
+			bool constructed = false;
+			jp2_colour_converter* kref;
 			try
 			{
-				if (ptr != null)
+				if (mem != null)
 				{
-					*(long*)ptr = 0L;
-					ptr2 = ptr;
-					flag = true;
+					*(long*)mem = 0L;
+					kref = mem;
+					constructed = true;
 				}
 				else
 				{
-					ptr2 = null;
-					flag = true;
+					kref = null;
+					constructed = true;
 				}
 			}
 			finally
 			{
-				// Frees the allocation if an exception left the flag unset.
-				if (!flag)
+				// Frees the allocation if an exception left constructed false.
+				if (!constructed)
 				{
-					Module1.delete(ptr);
+					Module1.delete(mem);
 				}
 			}
-			_kref = ptr2;
+			_kref = kref;
 			GC.KeepAlive(this);
 		}
 
