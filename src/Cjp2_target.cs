@@ -16,7 +16,7 @@ namespace galsaza
             GC.KeepAlive(this);
         }
         /// <summary>
-        /// Inheritted from <c>Cjp2_output_box::open</c>.
+        /// Inherited from <c>Cjp2_output_box::open</c>.
         /// </summary>
         public void open(Cjp2_output_box super_box, long box_type)
         {
@@ -24,7 +24,7 @@ namespace galsaza
             this.open(super_box, box_type, false);
         }
         /// <summary>
-        /// Inheritted from <c>Cjp2_output_box::open</c>.
+        /// Inherited from <c>Cjp2_output_box::open</c>.
         /// </summary>
         public void open(Cjp2_family_tgt tgt, long box_type)
         {

@@ -34,7 +34,7 @@ namespace galsaza
         {
             miremex_cache* native_existing;
             if (existing == null)
-                native_existing = (miremex_cache*)0;
+                native_existing = null;
             else
                 native_existing = (miremex_cache*)existing.KRef;
             Module1.caf((miremex_cache*)this.KRef, native_existing);

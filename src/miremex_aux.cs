@@ -667,37 +667,37 @@ namespace galsaza
 			// Defaults used across these overloads: qualifier 14, no priority, byte limit and max
 			// depth of int.MaxValue, no recursion and root bin 0. Each longer overload replaces
 			// only the trailing defaults it adds.
-			Module1.WindowAddMetareq(this._kref, (uint)box_type, 14, false, 2147483647, false, 0L, 2147483647);
+			Module1.WindowAddMetareq(this._kref, (uint)box_type, 14, false, int.MaxValue, false, 0L, int.MaxValue);
 			GC.KeepAlive(this);
 		}
 		
 		public unsafe void add_metareq(long box_type, int qualifier)
 		{
-			Module1.WindowAddMetareq(this._kref, (uint)box_type, qualifier, false, 2147483647, false, 0L, 2147483647);
+			Module1.WindowAddMetareq(this._kref, (uint)box_type, qualifier, false, int.MaxValue, false, 0L, int.MaxValue);
 			GC.KeepAlive(this);
 		}
 		
 		public unsafe void add_metareq(long box_type, int qualifier, [MarshalAs(UnmanagedType.U1)] bool priority)
 		{
-			Module1.WindowAddMetareq(this._kref, (uint)box_type, qualifier, priority, 2147483647, false, 0L, 2147483647);
+			Module1.WindowAddMetareq(this._kref, (uint)box_type, qualifier, priority, int.MaxValue, false, 0L, int.MaxValue);
 			GC.KeepAlive(this);
 		}
 		
 		public unsafe void add_metareq(long box_type, int qualifier, [MarshalAs(UnmanagedType.U1)] bool priority, int byte_limit)
 		{
-			Module1.WindowAddMetareq(this._kref, (uint)box_type, qualifier, priority, byte_limit, false, 0L, 2147483647);
+			Module1.WindowAddMetareq(this._kref, (uint)box_type, qualifier, priority, byte_limit, false, 0L, int.MaxValue);
 			GC.KeepAlive(this);
 		}
 		
 		public unsafe void add_metareq(long box_type, int qualifier, [MarshalAs(UnmanagedType.U1)] bool priority, int byte_limit, [MarshalAs(UnmanagedType.U1)] bool recurse)
 		{
-			Module1.WindowAddMetareq(this._kref, (uint)box_type, qualifier, priority, byte_limit, recurse, 0L, 2147483647);
+			Module1.WindowAddMetareq(this._kref, (uint)box_type, qualifier, priority, byte_limit, recurse, 0L, int.MaxValue);
 			GC.KeepAlive(this);
 		}
 		
 		public unsafe void add_metareq(long box_type, int qualifier, [MarshalAs(UnmanagedType.U1)] bool priority, int byte_limit, [MarshalAs(UnmanagedType.U1)] bool recurse, long root_bin_id)
 		{
-			Module1.WindowAddMetareq(this._kref, (uint)box_type, qualifier, priority, byte_limit, recurse, root_bin_id, 2147483647);
+			Module1.WindowAddMetareq(this._kref, (uint)box_type, qualifier, priority, byte_limit, recurse, root_bin_id, int.MaxValue);
 			GC.KeepAlive(this);
 		}
 		
