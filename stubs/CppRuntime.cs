@@ -1,6 +1,6 @@
 // Stand-in for the C++ runtime's start-up members and the Windows calls that Module1.cs and
-// Module1.Runtime.cs name. Nothing in the library's jobs reaches them; they are plain
-// declarations so that the managed glue compiles.
+// Module1.Runtime.cs name. Nothing in the library reaches them; they are plain declarations so
+// that the managed glue compiles.
 using System;
 using System.Runtime.InteropServices;
 using System.Security;
