@@ -96,8 +96,8 @@ namespace galsaza
 		
 		  // Equality is tested as containment in both directions, so each set must contain the
 		  // other.
-		  miremex_range_set *rhs_kref = rhs._kref; miremex_range_set *kref = _kref;
-		  result = Module1.bze(kref,rhs_kref,false) && Module1.bze(rhs_kref,kref,false);
+		  miremex_range_set *rhs_kref = rhs._kref;
+		  result = Module1.bze(_kref,rhs_kref,false) && Module1.bze(rhs_kref,_kref,false);
 		  GC.KeepAlive(this);
 		  return result;
 		}
@@ -107,8 +107,8 @@ namespace galsaza
 		{
 		bool result;
 		
-		  miremex_range_set *rhs_kref = rhs._kref; miremex_range_set *kref = _kref;
-		  result = Module1.bze(kref,rhs_kref,empty_set_defaults_to_zero) && Module1.bze(rhs_kref,kref,empty_set_defaults_to_zero);
+		  miremex_range_set *rhs_kref = rhs._kref;
+		  result = Module1.bze(_kref,rhs_kref,empty_set_defaults_to_zero) && Module1.bze(rhs_kref,_kref,empty_set_defaults_to_zero);
 		  GC.KeepAlive(this);
 		  return result;
 		}
